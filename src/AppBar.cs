@@ -1,0 +1,76 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.JSInterop;
+
+namespace SELVILOR.MuiBlazor;
+
+public class AppBar : MuiComponentsBase, IAsyncDisposable
+{
+    [Inject]
+    IJSRuntime? JsRuntime { get; set; }
+
+    [Parameter]
+    public RenderFragment? ChildContent { get; set; }
+
+    [Parameter]
+    public bool Bottom { get; set; }
+
+    /// <summary>
+    /// The reference is created on first use, so a bottom bar that never registers gets one only at
+    /// disposal.
+    /// </summary>
+    private Lazy<DotNetObjectReference<AppBar>>? _lazyRef;
+
+    private Lazy<DotNetObjectReference<AppBar>> LazyRef => _lazyRef ??= new(() => DotNetObjectReference.Create(this));
+
+    protected override async Task OnAfterRenderAsync(bool firstRender)
+    {
+        if (firstRender)
+        {
+            // Only the top bar is registered with the script scroll watcher; a bottom bar stays
+            // fixed.
+            if (!Bottom)
+            {
+                await JsRuntime!.InvokeVoidAsync("registerScrollWatcher", LazyRef.Value);
+            }
+        }
+    }
+
+    public async ValueTask DisposeAsync()
+    {
+        LazyRef.Value.Dispose();
+        // Called for bottom bars too, though they never registered a watcher.
+        await JsRuntime!.InvokeVoidAsync("disposeScrollWatcher");
+    }
+
+    string ClassName =>
+    ClassBuilder.Create("wf-mui-appBar")
+        .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
+        .AddClass("wf-mui-appBar-bottom", Bottom)
+        .AddClass("wf-mui-appBar-top", !Bottom)
+        .Build();
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        if (Bottom)
+        {
+            builder.OpenElement(0, "footer");
+            // Fixed ids mean at most one top and one bottom bar per page keep unique ids.
+            builder.AddAttribute(1, "id", "appBar-bottom");
+            builder.AddAttribute(2, "class", ClassName);
+            builder.AddAttribute(3, "style", Style);
+            builder.AddMultipleAttributes(4, UserAttributes);
+            builder.AddContent(5, ChildContent);
+            builder.CloseElement();
+            return;
+        }
+
+        builder.OpenElement(6, "header");
+        builder.AddAttribute(7, "id", "appBar-top");
+        builder.AddAttribute(8, "class", ClassName);
+        builder.AddAttribute(9, "style", Style);
+        builder.AddMultipleAttributes(10, UserAttributes);
+        builder.AddContent(11, ChildContent);
+        builder.CloseElement();
+    }
+}

@@ -1,0 +1,17 @@
+namespace SELVILOR.MuiBlazor;
+
+/// <summary>
+/// Explicit values keep Filled as the default(ButtonVariant).
+/// </summary>
+public enum ButtonVariant
+{
+    /// <summary>
+    ///     A button with a filled background
+    /// </summary>
+    Filled = 0,
+
+    /// <summary>
+    ///     A button with a surface and border
+    /// </summary>
+    Outlined = 1
+}

@@ -1,0 +1,109 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+
+namespace SELVILOR.MuiBlazor;
+
+public partial class DateTimePickerV2 : MuiInputBase<DateTimeOffset?>
+{
+    private DateOnly? _dateValue;
+    private TimeOnly? _timeValue;
+    private DateTimeOffset? _lastParameterValue;
+    private bool _parameterValueInitialized;
+
+    [Parameter]
+    public string Format { get; set; } = "dd/MM/yyyy";
+
+    [Parameter]
+    public bool UseTwelveHours { get; set; }
+
+    [Parameter]
+    public bool Clearable { get; set; }
+
+    [Parameter]
+    public DateOnly? MinDate { get; set; }
+
+    [Parameter]
+    public DateOnly? MaxDate { get; set; }
+
+    private DateOnly? DateValue
+    {
+        get => _dateValue;
+        set
+        {
+            _dateValue = value;
+            InvokeCallback();
+        }
+    }
+
+    private TimeOnly? TimeValue
+    {
+        get => _timeValue;
+        set
+        {
+            _timeValue = value;
+            InvokeCallback();
+        }
+    }
+
+    private bool IsClearable => Clearable && Value.HasValue;
+
+    protected override void OnParametersSet()
+    {
+        base.OnParametersSet();
+        // Only resync the parts when the bound value really changed; otherwise a half-entered date
+        // or time would be wiped on every parent render.
+        if (_parameterValueInitialized && Nullable.Equals(Value, _lastParameterValue))
+        {
+            return;
+        }
+
+        _parameterValueInitialized = true;
+        _lastParameterValue = Value;
+        // Splitting uses the offset's own clock time, so the picker shows the wall time stored in
+        // the value, whatever its offset.
+        DateOnly? newDateValue = Value.HasValue
+            ? DateOnly.FromDateTime(Value.Value.DateTime)
+            : null;
+        _dateValue = newDateValue;
+
+        TimeOnly? newTimeValue = Value.HasValue
+            ? TimeOnly.FromDateTime(Value.Value.DateTime)
+            : null;
+        _timeValue = newTimeValue;
+    }
+
+    private string ClassName =>
+        ClassBuilder.Create("wf-mui-field wf-mui-field-single-line wf-mui-datetimepicker")
+            .AddClass($"wf-mui-field-{Variant ?? Theme.LayoutProperties.DefaultVariant}")
+            .AddClass("dense", Dense)
+            .AddClass("hasValue", Value.HasValue)
+            .AddClass("wf-mui-field-error", HasErrors)
+            .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
+            .Build();
+
+    private void InvokeCallback()
+    {
+        // Nothing is emitted until both parts are set, so picking only a date leaves Value
+        // unchanged.
+        if (_dateValue is null || _timeValue is null)
+        {
+            return;
+        }
+
+        // Date and time are joined as text in the current culture and reparsed, so the offset
+        // comes from the local zone, not from the value that was bound in.
+        Value = DateTimeOffset.Parse($"{_dateValue} {_timeValue}");
+        NotifyValueChangedAsync();
+    }
+
+    private void Clear()
+    {
+        // Each setter runs InvokeCallback, which returns early on null, so Value must be cleared
+        // and notified here.
+        DateValue = null;
+        TimeValue = null;
+        Value = null;
+        NotifyValueChangedAsync();
+        StateHasChanged();
+    }
+}

@@ -1,0 +1,11 @@
+namespace SELVILOR.MuiBlazor;
+
+/// <summary>
+/// LeftClick is the default value.
+/// </summary>
+public enum MouseEvent
+{
+    LeftClick,
+    RightClick,
+    MouseOver
+}

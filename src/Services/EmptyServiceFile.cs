@@ -1,0 +1,8 @@
+namespace SELVILOR.MuiBlazor.Services;
+
+/// <summary>
+/// Declares no members.
+/// </summary>
+public class EmptyServiceFile
+{
+}

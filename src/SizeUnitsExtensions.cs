@@ -1,0 +1,27 @@
+namespace SELVILOR.MuiBlazor;
+
+public static class SizeUnitsExtensions
+{
+	public static string ToPx(this int value) => $"{value}px";
+	/// <summary>
+	/// A null value gives an empty string rather than a unit, so unset sizes leave the CSS value
+	/// blank.
+	/// </summary>
+	public static string ToPx(this int? value) => value.HasValue ? value.Value.ToPx() : string.Empty;
+
+	public static string ToRem(this int value) => $"{value}rem";
+	public static string ToRem(this int? value) => value.HasValue ? value.Value.ToRem() : string.Empty;
+
+	public static string ToEm(this int value) => $"{value}em";
+	public static string ToEm(this int? value) => value.HasValue ? value.Value.ToEm() : string.Empty;
+
+	public static string ToMs(this int value) => $"{value}ms";
+	public static string ToMs(this int? value) => value.HasValue ? value.Value.ToMs() : string.Empty;
+
+	/// <summary>
+	/// The double is formatted with the current culture, so 1.5 may render as "1,5ms" in some
+	/// cultures.
+	/// </summary>
+	public static string ToMs(this double value) => $"{value}ms";
+	public static string ToMs(this double? value) => value.HasValue ? value.Value.ToMs() : string.Empty;
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
+
+namespace SELVILOR.MuiBlazor;
+
+public class ThemeManager : MuiComponentsBase, IAsyncDisposable
+{
+    [Inject] private IJSRuntime JsRuntime { get; set; } = null!;
+    [Parameter] public bool IsDarkMode { get; set; } = false;
+    [Parameter] public EventCallback<bool> IsDarkModeChanged { get; set; }
+
+    private Lazy<DotNetObjectReference<ThemeManager>>? lazyRef;
+
+    /// <summary>
+    /// Created on first use, so one reference is shared by registration and disposal.
+    /// </summary>
+    private Lazy<DotNetObjectReference<ThemeManager>> LazyRef
+        => lazyRef ??= new(() => DotNetObjectReference.Create(this));
+
+    public async ValueTask DisposeAsync()
+    {
+        // Forces creation if the component never rendered, then releases the handle JS would call
+        // back through.
+        LazyRef.Value.Dispose();  // Дополнительно освободить .NET объект
+        await JsRuntime.InvokeVoidAsync("disposeWatcher");
+
+        GC.SuppressFinalize(this);
+    }
+
+    protected override async Task OnAfterRenderAsync(bool firstRender)
+    {
+        if (firstRender)
+        {
+            // Reads the system preference once after the first render, since JS interop is not
+            // available before then.
+            var mode = await JsRuntime.InvokeAsync<bool>("darkModeChange");
+            if (IsDarkMode != mode)
+            {
+                IsDarkMode = mode;
+                // Raised before re-rendering so a two-way bound parent sees the system value
+                // rather than its own initial one.
+                await IsDarkModeChanged.InvokeAsync(IsDarkMode);
+                StateHasChanged();
+            }
+            // Registered only after the initial sync, so the watcher reports later changes rather
+            // than the starting state.
+            await JsRuntime.InvokeVoidAsync("registerWatcher", LazyRef.Value);
+        }
+    }
+
+    [JSInvokable]
+    public async Task PreferenceChanged(bool isDarkMode)
+    {
+        // Not followed by StateHasChanged here; the emitted style updates only if the parent
+        // re-renders after the callback.
+        IsDarkMode = isDarkMode;
+        await IsDarkModeChanged.InvokeAsync(IsDarkMode);
+    }
+
+    private RenderFragment BuildTheme() => fragmentBuilder =>
+    {
+        var style = ThemeStyleBuilder.BuildCss(Theme, IsDarkMode);
+        fragmentBuilder.OpenElement(0, "style");
+        fragmentBuilder.AddContent(1, style);
+        fragmentBuilder.CloseElement();
+    };
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        // Places the generated style block in the page head instead of inline in the component.
+        __builder.OpenComponent<HeadContent>(0);
+        __builder.AddAttribute(1, "ChildContent", (RenderFragment)((__builder2) =>
+        {
+            __builder2.AddContent(2, BuildTheme());
+        }
+        ));
+        __builder.CloseComponent();
+    }
+}

@@ -1,0 +1,49 @@
+using Microsoft.JSInterop;
+
+namespace SELVILOR.MuiBlazor;
+
+public class WindowResizeService : IWindowResizeService
+{
+    private IJSRuntime _jsRuntime;
+    public event EventHandler<int> OnWindowWidthChange;
+
+    public WindowResizeService(IJSRuntime jsRuntime)
+    {
+        _jsRuntime = jsRuntime;
+    }
+
+    /// <inheritdoc />
+    public async Task AddResizeListener()
+    {
+        // Passes a reference to this instance so script can call ViewPortWidthChanged back.
+        await _jsRuntime.InvokeVoidAsync("addResizeListener", DotNetObjectReference.Create(this));
+    }
+
+    /// <inheritdoc />
+    public async Task<int> GetCurrentWindowWidth()
+    {
+        return await _jsRuntime.InvokeAsync<int>("getCurrentWindowWidth");
+    }
+
+    /// <inheritdoc />
+    public async Task RemoveResizeListener()
+    {
+        await _jsRuntime.InvokeVoidAsync("removeResizeListener");
+    }
+
+
+    private void PerformViewPortWidthChanged(int width)
+    {
+        // With no subscribers the reported width is simply dropped.
+        OnWindowWidthChange?.Invoke(this, width);
+    }
+
+    /// <summary>
+    /// Called from JavaScript by method name, so renaming this method breaks the resize callback.
+    /// </summary>
+    [JSInvokable]
+    public void ViewPortWidthChanged(int width)
+    {
+        PerformViewPortWidthChanged(width);
+    }
+}

@@ -1,0 +1,3 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using SELVILOR.MuiBlazor;

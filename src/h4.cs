@@ -1,0 +1,11 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace SELVILOR.MuiBlazor;
+
+/// <summary>
+/// Adds no members; all heading behaviour comes from TypographyBase.
+/// </summary>
+public record H4 : TypographyBase
+{
+}
