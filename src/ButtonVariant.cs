@@ -13,5 +13,10 @@ public enum ButtonVariant
     /// <summary>
     ///     A button with a surface and border
     /// </summary>
-    Outlined = 1
+    Outlined = 1,
+
+    /// <summary>
+    ///     A button with no surface or border, only its content
+    /// </summary>
+    Text = 2
 }

@@ -13,6 +13,8 @@ namespace SELVILOR.MuiBlazor;
 
 public class DatePicker : MuiInputBase<DateOnly?>
 {
+    private string ClassName => PickerClassName("wf-mui-datepicker");
+
     [Inject]
     private TimeProvider TimeProvider { get; set; } = default!;
 

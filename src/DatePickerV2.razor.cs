@@ -18,6 +18,8 @@ namespace SELVILOR.MuiBlazor;
 /// </remarks>
 public partial class DatePickerV2 : MuiInputBase<DateOnly?>
 {
+    private string ClassName => PickerClassName("wf-mui-datepicker");
+
     private bool _open = false;
     private DateOnly _currentMonth;
     private DateOnly? _selectedDate;

@@ -2,7 +2,6 @@ using System;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using SELVILOR.MuiBlazor.Enums;
 
 namespace SELVILOR.MuiBlazor
 {

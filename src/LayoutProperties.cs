@@ -3,9 +3,9 @@ namespace SELVILOR.MuiBlazor;
 public sealed record LayoutProperties
 {
     /// <summary>
-    /// Both defaults are the first member of their enums unless set.
+    /// Both default to the first member unless set: Variants.Underlined and ButtonVariant.Filled.
     /// </summary>
-    public Variant DefaultVariant { get; init; }
+    public Variant DefaultVariant { get; init; } = Variants.Underlined;
     public ButtonVariant DefaultButtonVariant { get; init; }
     /// <summary>
     /// Unset height stays zero.

@@ -327,4 +327,5 @@ public static partial class MaterialSymbols
     /// line in the same ordinal order.
     /// </summary>
     public static MaterialSymbol Vaccines { get => new("vaccines"); }
+    public static MaterialSymbol Warning { get => new("warning"); }
 }

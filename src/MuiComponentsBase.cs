@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace SELVILOR.MuiBlazor;
 
-public class MuiComponentsBase : ComponentBase
+public partial class MuiComponentsBase : ComponentBase
 {
     internal Guid ComponentId = Guid.NewGuid();
 

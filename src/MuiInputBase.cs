@@ -186,6 +186,19 @@ public class MuiInputBase<T> : MuiComponentsBase, IDisposable
     /// <summary>
     /// One id per instance ties aria-describedby to the message block.
     /// </summary>
+    /// <summary>
+    /// The classes of a single-line picker field, as DateTimePicker builds its own: the variant
+    /// comes from Variant, else the theme's DefaultVariant.
+    /// </summary>
+    protected string PickerClassName(string pickerClass) => ClassBuilder.Create("wf-mui-field wf-mui-field-single-line")
+        .AddClass(pickerClass)
+        .AddClass($"wf-mui-field-{Variant ?? Theme.LayoutProperties.DefaultVariant}")
+        .AddClass("dense", Dense)
+        .AddClass("hasValue", Value != null)
+        .AddClass("wf-mui-field-error", HasErrors)
+        .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
+        .Build();
+
     protected string ValidationMessageId { get; } = $"wf-mui-input-error-{Guid.NewGuid()}";
 
     protected string ValidationAriaDescribedBy => HasVisibleErrorMessages ? ValidationMessageId : null;

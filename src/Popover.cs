@@ -7,7 +7,7 @@ namespace SELVILOR.MuiBlazor;
 /// The component renders only an empty placeholder div. Its classes and styles are exposed only
 /// through IPopover, so they are read by the popover service and not rendered here.
 /// </summary>
-public class Popover : MuiComponentsBase, IPopover
+public class Popover : MuiComponentsBase, IPopover, IAsyncDisposable
 {
     /// <summary>
     /// Stays false until the first render has pushed its update. Before that, parameter changes are

@@ -1,6 +1,6 @@
 namespace SELVILOR.MuiBlazor;
 
-public sealed record PopoverHolderContainer
+public sealed partial record PopoverHolderContainer
 {
     /// <summary>
     /// One batch pairs a single operation with every holder it applies to.

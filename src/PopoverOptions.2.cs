@@ -1,6 +1,6 @@
 namespace SELVILOR.MuiBlazor;
 
-public sealed class PopoverOptions
+public sealed partial class PopoverOptions
 {
     /// <summary>
     /// Constructor assignments run after the property initializers. The effective defaults are

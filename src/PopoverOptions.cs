@@ -3,7 +3,7 @@ namespace SELVILOR.MuiBlazor;
 /// <summary>
 /// The container for all the options for the popover system.
 /// </summary>
-public class PopoverOptions
+public partial class PopoverOptions
 {
     /// <summary>
     /// Makes it so a container is required to be present for the popover to work.

@@ -30,4 +30,37 @@ public static class ServiceCollectionExtensions
 
         return services;
     }
+
+    /// <summary>
+    /// Registers the default theme. Scoped, since SetLayoutMode changes it for one user only.
+    /// </summary>
+    public static IServiceCollection AddMuiTheme(this IServiceCollection services)
+    {
+        services.TryAddScoped<MuiTheme>();
+
+        return services;
+    }
+
+    /// <summary>
+    /// Registers the app's own theme. Each user gets a copy, so one user's dark mode does not
+    /// change another's.
+    /// </summary>
+    public static IServiceCollection AddMuiTheme(this IServiceCollection services, MuiTheme theme)
+    {
+        services.TryAddScoped(_ => theme with { });
+
+        return services;
+    }
+
+    /// <summary>
+    /// Registers an app's own theme type, to be injected in MuiTheme's place where the app needs
+    /// it.
+    /// </summary>
+    public static IServiceCollection BindCustomTheme<T>(this IServiceCollection services)
+        where T : class
+    {
+        services.TryAddScoped<T>();
+
+        return services;
+    }
 }

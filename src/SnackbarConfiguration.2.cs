@@ -1,6 +1,6 @@
 namespace SELVILOR.MuiBlazor;
 
-public class SnackbarConfiguration
+public partial record SnackbarConfiguration
 {
     /// <summary>
     /// New snackbars appear bottom-left and filled by default.

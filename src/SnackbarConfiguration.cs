@@ -3,7 +3,7 @@ namespace SELVILOR.MuiBlazor;
 /// <summary>
 /// Configuration options for the snackbar system.
 /// </summary>
-public sealed record SnackbarConfiguration
+public sealed partial record SnackbarConfiguration
 {
     /// <summary>
     /// The maximum number of snackbars to display at once. Default: 10.

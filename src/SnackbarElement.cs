@@ -45,11 +45,15 @@ public class SnackbarElement : MuiComponentsBase
             return;
         }
         // The timer is set up once, on the first render only. DisplayTimeout is taken as
-        // milliseconds, because Interval is in milliseconds.
-        _timer.Enabled = true;
-        _timer.Interval = EffectiveConfiguration.DisplayTimeout;
-        _timer.Elapsed += TimerOnElapsed;
-        _timer.Start();
+        // milliseconds, because Interval is in milliseconds. 0 or Timeout.Infinite means no
+        // auto-dismiss, and the timer takes no interval below 1, so it starts only for a positive one.
+        if (EffectiveConfiguration.DisplayTimeout > 0)
+        {
+            _timer.Enabled = true;
+            _timer.Interval = EffectiveConfiguration.DisplayTimeout;
+            _timer.Elapsed += TimerOnElapsed;
+            _timer.Start();
+        }
         // The element first renders without the shown class, then gains it after this short delay,
         // so the CSS transition has a start state to animate from.
         await Task.Delay(10);

@@ -42,6 +42,7 @@ public class ThemeManager : MuiComponentsBase, IAsyncDisposable
             if (IsDarkMode != mode)
             {
                 IsDarkMode = mode;
+                Theme.SetLayoutMode(IsDarkMode);
                 // Raised before re-rendering so a two-way bound parent sees the system value
                 // rather than its own initial one.
                 await IsDarkModeChanged.InvokeAsync(IsDarkMode);
@@ -56,10 +57,11 @@ public class ThemeManager : MuiComponentsBase, IAsyncDisposable
     [JSInvokable]
     public async Task PreferenceChanged(bool isDarkMode)
     {
-        // Not followed by StateHasChanged here; the emitted style updates only if the parent
-        // re-renders after the callback.
+        // Re-rendered here, so the emitted style follows even when no parent binds the mode.
         IsDarkMode = isDarkMode;
+        Theme.SetLayoutMode(IsDarkMode);
         await IsDarkModeChanged.InvokeAsync(IsDarkMode);
+        await InvokeAsync(StateHasChanged);
     }
 
     private RenderFragment BuildTheme() => fragmentBuilder =>

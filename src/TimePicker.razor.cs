@@ -9,6 +9,8 @@ namespace SELVILOR.MuiBlazor
 {
     public partial class TimePicker : MuiInputBase<TimeOnly?>
     {
+        private string ClassName => PickerClassName("wf-mui-timepicker");
+
         private string _minutes;
         private string _hours;
         private string _ampm = "AM";

@@ -8,6 +8,8 @@ namespace SELVILOR.MuiBlazor;
 
 public class TimePickerV2 : MuiInputBase<TimeOnly?>
 {
+    private string ClassName => PickerClassName("wf-mui-timepicker");
+
     private string? _hours;
     private string? _minutes;
     private bool _suppressParameterSync;

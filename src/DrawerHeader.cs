@@ -1,0 +1,28 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace SELVILOR.MuiBlazor;
+
+public class DrawerHeader : MuiComponentsBase
+{
+	[Parameter]
+	public RenderFragment? ChildContent { get; set; }
+
+	/// <summary>
+	/// Class is appended only when it has non-whitespace text.
+	/// </summary>
+	private string ClassName
+		=> ClassBuilder
+			.Create("wf-mui-drawer-header")
+			.AddClass(Class, !string.IsNullOrWhiteSpace(Class))
+			.Build();
+
+	protected override void BuildRenderTree(RenderTreeBuilder builder)
+	{
+		// Fixed sequence numbers let Blazor diff the header element across renders.
+		builder.OpenElement(0, "header");
+		builder.AddAttribute(1, "class", ClassName);
+		builder.AddContent(2, ChildContent);
+		builder.CloseElement();
+	}
+}

@@ -1,3 +1,0 @@
-using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
-using SELVILOR.MuiBlazor;
