@@ -184,9 +184,6 @@ public class MuiInputBase<T> : MuiComponentsBase, IDisposable
     private EditContext? _currentEditContext;
     private FieldIdentifier _fieldIdentifier;
     /// <summary>
-    /// One id per instance ties aria-describedby to the message block.
-    /// </summary>
-    /// <summary>
     /// The classes of a single-line picker field, as DateTimePicker builds its own: the variant
     /// comes from Variant, else the theme's DefaultVariant.
     /// </summary>
@@ -199,6 +196,9 @@ public class MuiInputBase<T> : MuiComponentsBase, IDisposable
         .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
         .Build();
 
+    /// <summary>
+    /// One id per instance ties aria-describedby to the message block.
+    /// </summary>
     protected string ValidationMessageId { get; } = $"wf-mui-input-error-{Guid.NewGuid()}";
 
     protected string ValidationAriaDescribedBy => HasVisibleErrorMessages ? ValidationMessageId : null;

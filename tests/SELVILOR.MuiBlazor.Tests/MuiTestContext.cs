@@ -1,0 +1,24 @@
+using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace SELVILOR.MuiBlazor.Tests;
+
+/// <summary>
+/// A bUnit context joined as an app joins the library: the real services of AddMuiBlazor and
+/// AddMuiTheme, and bUnit's JS interop in loose mode for the browser. It is disposed
+/// asynchronously, since PopoverService is only IAsyncDisposable.
+/// </summary>
+public abstract class MuiTestContext : BunitContext, IAsyncLifetime
+{
+    protected MuiTestContext()
+    {
+        Services.AddMuiBlazor();
+        Services.AddMuiTheme();
+        JSInterop.Mode = JSRuntimeMode.Loose;
+    }
+
+    Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
+
+    Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
+}
