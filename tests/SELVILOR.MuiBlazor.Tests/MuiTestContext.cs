@@ -11,10 +11,17 @@ namespace SELVILOR.MuiBlazor.Tests;
 /// </summary>
 public abstract class MuiTestContext : BunitContext, IAsyncLifetime
 {
-    protected MuiTestContext()
+    protected MuiTestContext(MuiTheme? theme = null)
     {
         Services.AddMuiBlazor();
-        Services.AddMuiTheme();
+        if (theme is null)
+        {
+            Services.AddMuiTheme();
+        }
+        else
+        {
+            Services.AddMuiTheme(theme);
+        }
         JSInterop.Mode = JSRuntimeMode.Loose;
     }
 

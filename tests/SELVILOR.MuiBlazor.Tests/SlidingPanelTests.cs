@@ -1,0 +1,105 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace SELVILOR.MuiBlazor.Tests;
+
+public class SlidingPanelTests : MuiTestContext
+{
+    private ISlidingPanelService Panels => Services.GetRequiredService<ISlidingPanelService>();
+
+    private IRenderedComponent<SlidingPanelProvider> OpenPanel(string title = "Edit item")
+    {
+        JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(500);
+        var provider = Render<SlidingPanelProvider>();
+        var content = new SlidingPanelContent(b => b.AddContent(0, "panel body"), null)
+        {
+            Title = title,
+            Footer = b => b.AddContent(0, "panel footer"),
+            Options = new SlidingPanelOptions
+            {
+                ViewPortSizes = { [ViewPortSizes.Xs] = new SlidingPanelWidth(100, SizeUnits.Percent) },
+            },
+        };
+        provider.InvokeAsync(() => Panels.PerformOpen(content));
+        provider.WaitForAssertion(() => Assert.Contains("panel body", provider.Markup));
+        return provider;
+    }
+
+    [Fact]
+    public void PerformOpen_shows_title_content_and_footer_at_the_width_for_the_window()
+    {
+        var provider = OpenPanel();
+
+        Assert.Contains("Edit item", provider.Find(".wf-mui-drawer-header").TextContent);
+        Assert.Contains("panel footer", provider.Find(".wf-mui-drawer-footer").TextContent);
+        var drawer = provider.Find(".wf-mui-drawer");
+        Assert.Contains("wf-mui-drawer-open", drawer.ClassName);
+        Assert.Contains("wf-mui-drawer-end", drawer.ClassName);
+        Assert.Contains("width: 100%;", drawer.GetAttribute("style"));
+        Assert.Equal("dialog", drawer.GetAttribute("role"));
+        JSInterop.VerifyInvoke("addResizeListener");
+    }
+
+    [Fact]
+    public void Save_shows_the_loading_state_until_StopLoading()
+    {
+        var provider = OpenPanel();
+
+        provider.InvokeAsync(() => Panels.PerformSave(new object()));
+        provider.WaitForAssertion(() => Assert.Contains("LOADING...", provider.Markup));
+        Assert.DoesNotContain("panel body", provider.Markup);
+
+        provider.InvokeAsync(Panels.PerformStopLoading);
+        provider.WaitForAssertion(() => Assert.Contains("panel body", provider.Markup));
+    }
+
+    [Fact]
+    public void Close_and_a_click_on_the_overlay_remove_the_top_panel()
+    {
+        var provider = OpenPanel("first");
+        provider.InvokeAsync(() => Panels.PerformOpen(new SlidingPanelContent(b => b.AddContent(0, "second body"), null)));
+        provider.WaitForAssertion(() => Assert.Contains("second body", provider.Markup));
+
+        provider.InvokeAsync(Panels.PerformClose);
+        provider.WaitForAssertion(() => Assert.Contains("panel body", provider.Markup));
+
+        provider.Find(".wf-mui-overlay").Click();
+        provider.WaitForAssertion(() => Assert.DoesNotContain("panel body", provider.Markup));
+        Assert.DoesNotContain("wf-mui-drawer-open", provider.Find(".wf-mui-drawer").ClassName);
+    }
+
+    [Fact]
+    public void SaveAndClose_saves_the_item_and_removes_the_panel()
+    {
+        var provider = OpenPanel();
+        object? saved = null;
+        var item = new object();
+        Panels.Save += (_, o) => saved = o;
+
+        provider.InvokeAsync(() => Panels.PerformSaveAndClose(item));
+
+        provider.WaitForAssertion(() => Assert.DoesNotContain("panel body", provider.Markup));
+        Assert.Same(item, saved);
+        Assert.DoesNotContain("LOADING...", provider.Markup);
+    }
+
+    [Fact]
+    public void SideMenu_in_a_Container_offsets_it_and_is_closed_at_phone_width()
+    {
+        JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(500);
+        RenderFragment menu = b =>
+        {
+            b.OpenComponent<SideMenu>(0);
+            b.AddComponentParameter(1, "Width", 200);
+            b.CloseComponent();
+        };
+
+        var cut = Render<Container>(p => p.Add(x => x.ChildContent, menu));
+
+        cut.WaitForAssertion(() => Assert.Contains("padding-inline-start: 200px;", cut.Find(".wf-mui-layout-container").GetAttribute("style")));
+        Assert.Contains("wf-mui-side-menu-closed", cut.Find(".wf-mui-side-menu").ClassName);
+        Assert.Contains("wf-mui-layout-container-lg", cut.Find(".wf-mui-layout-container").ClassName);
+    }
+}
