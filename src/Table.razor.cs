@@ -94,14 +94,24 @@ namespace SELVILOR.MuiBlazor
         /// <summary>
         /// Fetches data from the backend service, adding results to <see cref="Value"/>.
         /// </summary>
+        /// <summary>
+        /// A table given a FetchMethod fetches its data once when it is initialised.
+        /// </summary>
+        protected override async Task OnInitializedAsync()
+        {
+            if (FetchMethod is not null)
+                await FetchData();
+        }
+
         public override async Task FetchData()
         {
             if (FetchMethod is null)
                 return;
 
-            // This replaces any Value passed in as a parameter. The component does not re-render
-            // here, so the caller has to trigger one.
+            // This replaces any Value passed in as a parameter, and re-renders the table, since
+            // callers such as a sorting ThCol cannot.
             Value = await FetchMethod();
+            StateHasChanged();
         }
 
         /// <summary>
