@@ -1,0 +1,199 @@
+using Bunit;
+using Microsoft.AspNetCore.Components.Web;
+using Xunit;
+
+namespace SELVILOR.MuiBlazor.Tests;
+
+public class PickerTests : MuiTestContext
+{
+    private readonly IRenderedComponent<PopoverProvider> _provider;
+
+    public PickerTests() => _provider = Render<PopoverProvider>();
+
+    [Fact]
+    public void DatePicker_orders_its_fields_by_Format_and_clamps_the_day_to_the_month()
+    {
+        DateOnly? value = null;
+        var cut = Render<DatePicker>(p => p
+            .Add(x => x.Format, "yyyy.MM.dd")
+            .Add(x => x.ValueChanged, v => value = v));
+        Assert.Equal(["year-field", "month-field", "day-field"], cut.FindAll("input").Select(x => x.ClassName));
+        Assert.Equal(".", cut.Find("span[aria-hidden]").TextContent);
+
+        cut.Find(".year-field").Input("2024");
+        cut.Find(".month-field").Input("2");
+        cut.Find(".day-field").Input("31");
+
+        Assert.Equal(new DateOnly(2024, 2, 29), value);
+    }
+
+    [Fact]
+    public void DatePicker_arrow_keys_wrap_the_fields()
+    {
+        DateOnly? value = null;
+        var cut = Render<DatePicker>(p => p
+            .Add(x => x.Value, new DateOnly(2024, 12, 31))
+            .Add(x => x.ValueChanged, v => value = v));
+
+        cut.Find(".month-field").KeyDown(new KeyboardEventArgs { Key = "ArrowUp" });
+        Assert.Equal(new DateOnly(2024, 1, 31), value);
+
+        cut.Find(".day-field").KeyDown(new KeyboardEventArgs { Key = "ArrowUp" });
+        Assert.Equal(new DateOnly(2024, 1, 1), value);
+    }
+
+    [Fact]
+    public void DatePicker_calendar_disables_days_outside_Min_and_MaxDate()
+    {
+        var cut = Render<DatePicker>(p => p
+            .Add(x => x.Value, new DateOnly(2024, 5, 10))
+            .Add(x => x.MinDate, new DateOnly(2024, 5, 5))
+            .Add(x => x.MaxDate, new DateOnly(2024, 5, 20)));
+
+        cut.Find("button[aria-label='Open date picker']").Click();
+
+        var days = FindInProviders(".datepicker-days button");
+        Assert.True(days[3].HasAttribute("disabled"));
+        Assert.False(days[4].HasAttribute("disabled"));
+        Assert.True(days[20].HasAttribute("disabled"));
+    }
+
+    [Fact]
+    public void DatePickerV2_parses_typed_text_with_Format_within_bounds_and_clears()
+    {
+        var values = new List<DateOnly?>();
+        var cut = Render<DatePickerV2>(p => p
+            .Add(x => x.Format, "dd/MM/yyyy")
+            .Add(x => x.MaxDate, new DateOnly(2030, 1, 1))
+            .Add(x => x.Clearable, true)
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+
+        cut.Find("input").Change("05/03/2031");
+        Assert.Empty(values);
+        cut.Find("input").Change("05/03/2024");
+        Assert.Equal([new DateOnly(2024, 3, 5)], values);
+        Assert.Equal("05/03/2024", cut.Find("input").GetAttribute("value"));
+
+        cut.Find("button[aria-label='Clear date']").Click();
+        Assert.Null(values[^1]);
+    }
+
+    [Fact]
+    public void DatePickerV2_calendar_pick_selects_the_day()
+    {
+        DateOnly? value = null;
+        var cut = Render<DatePickerV2>(p => p
+            .Add(x => x.Value, new DateOnly(2024, 5, 10))
+            .Add(x => x.ValueChanged, v => value = v));
+
+        cut.Find("button[aria-label='Open date picker']").Click();
+        FindInProviders("button.day")[2].Click();
+
+        Assert.Equal(new DateOnly(2024, 5, 3), value);
+    }
+
+    [Fact]
+    public void TimePickerV2_splits_typed_digits_into_hours_and_minutes()
+    {
+        var values = new List<TimeOnly?>();
+        var cut = Render<TimePickerV2>(p => p.Add(x => x.ValueChanged, v => values.Add(v)));
+
+        cut.Find("input").Change("930");
+        Assert.Equal(new TimeOnly(9, 30), values[^1]);
+        cut.Find("input").Change("2");
+        Assert.Equal(new TimeOnly(2, 0), values[^1]);
+        cut.Find("input").Change("1275");
+        Assert.Equal(new TimeOnly(12, 59), values[^1]);
+        cut.Find("input").Input("14:05");
+        Assert.Equal(new TimeOnly(14, 5), values[^1]);
+    }
+
+    [Fact]
+    public void TimePickerV2_in_twelve_hour_mode_reads_the_digits_with_AM_or_PM()
+    {
+        var values = new List<TimeOnly?>();
+        var cut = Render<TimePickerV2>(p => p
+            .Add(x => x.UseTwelveHours, true)
+            .Add(x => x.Clearable, true)
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+
+        cut.Find("input").Change("330");
+        Assert.Equal(new TimeOnly(3, 30), values[^1]);
+        var amPm = cut.FindComponents<Select<string>>().First();
+        amPm.Find("input").Click();
+        amPm.FindAll("[role=option]")[1].Click();
+        Assert.Equal(new TimeOnly(15, 30), values[^1]);
+        cut.Find("input").Change("445");
+        Assert.Equal(new TimeOnly(16, 45), values[^1]);
+
+        cut.Find("button[aria-label='Clear time']").Click();
+        Assert.Null(values[^1]);
+    }
+
+    [Fact]
+    public void TimePickerV2_popover_selects_set_the_time_when_it_closes()
+    {
+        TimeOnly? value = null;
+        var cut = Render<TimePickerV2>(p => p.Add(x => x.ValueChanged, v => value = v));
+        cut.Find("button[aria-label='Open time picker']").Click();
+
+        PickFromSelect("Select hours", "07");
+        PickFromSelect("Select minutes", "45");
+        FindInProviders(".wf-mui-overlay-backdrop")[0].Click();
+
+        Assert.Equal(new TimeOnly(7, 45), value);
+    }
+
+    [Fact]
+    public void DateTimePicker_makes_one_value_from_a_date_and_a_time_and_clears()
+    {
+        var values = new List<DateTimeOffset?>();
+        var cut = Render<DateTimePicker>(p => p
+            .Add(x => x.Clearable, true)
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+
+        cut.Find(".year-field").Input("2024");
+        cut.Find(".month-field").Input("6");
+        cut.Find(".day-field").Input("15");
+        Assert.Empty(values);
+        cut.FindAll(".time-field")[0].Focus();
+        cut.FindAll(".time-field")[0].Change("8");
+        cut.FindAll(".time-field")[0].Blur();
+        cut.FindAll(".time-field")[1].Focus();
+        cut.FindAll(".time-field")[1].Change("20");
+        cut.FindAll(".time-field")[1].Blur();
+
+        var value = values[^1];
+        Assert.Equal(new DateTime(2024, 6, 15, 8, 20, 0), value!.Value.DateTime);
+
+        cut.Render(p => p.Add(x => x.Value, value));
+        cut.Find("button[aria-label='Clear date and time']").Click();
+        Assert.Null(values[^1]);
+    }
+
+    [Fact]
+    public void DateTimePickerV2_makes_one_value_from_a_typed_date_and_time()
+    {
+        DateTimeOffset? value = null;
+        var cut = Render<DateTimePickerV2>(p => p.Add(x => x.ValueChanged, v => value = v));
+
+        cut.FindAll("input")[0].Change("15/06/2024");
+        cut.FindAll("input")[1].Change("0820");
+
+        Assert.Equal(new DateTime(2024, 6, 15, 8, 20, 0), value!.Value.DateTime);
+    }
+
+    private IReadOnlyList<AngleSharp.Dom.IElement> FindInProviders(string selector)
+    {
+        _provider.WaitForAssertion(() => Assert.NotEmpty(_provider.FindAll(selector)));
+        return _provider.FindAll(selector);
+    }
+
+    private void PickFromSelect(string label, string item)
+    {
+        var select = _provider.FindComponents<Select<string>>()
+            .Single(x => x.Instance.UserAttributes.TryGetValue("aria-label", out var l) && (string?)l == label);
+        select.Find("input").Click();
+        select.FindAll("[role=option]").Single(x => x.TextContent == item).Click();
+    }
+}

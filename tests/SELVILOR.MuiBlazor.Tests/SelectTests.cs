@@ -1,0 +1,70 @@
+using Bunit;
+using Microsoft.AspNetCore.Components.Web;
+using Xunit;
+
+namespace SELVILOR.MuiBlazor.Tests;
+
+public class SelectTests : MuiTestContext
+{
+    [Fact]
+    public void Select_opens_and_picks_an_item_by_click_showing_it_through_ToStringFunc()
+    {
+        int? value = null;
+        var cut = Render<Select<int?>>(p => p
+            .Add(x => x.Items, [1, 2, 3])
+            .Add(x => x.ToStringFunc, v => $"#{v}")
+            .Add(x => x.ValueChanged, v => value = v));
+
+        cut.Find("input").Click();
+        Assert.Equal(["#1", "#2", "#3"], cut.FindAll("[role=option]").Select(x => x.TextContent));
+        cut.FindAll("[role=option]")[1].Click();
+
+        Assert.Equal(2, value);
+        Assert.Equal("#2", cut.Find("input").GetAttribute("value"));
+        Assert.Empty(cut.FindAll("[role=listbox]"));
+    }
+
+    [Fact]
+    public void Arrow_keys_move_the_highlight_with_wrapping_and_Enter_picks_it()
+    {
+        int? value = null;
+        var cut = Render<Select<int?>>(p => p
+            .Add(x => x.Items, [1, 2, 3])
+            .Add(x => x.DataTestId, "num")
+            .Add(x => x.ValueChanged, v => value = v));
+        cut.Find("input").Click();
+
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowUp" });
+        Assert.Equal("selected-item", cut.FindAll("[role=option]")[2].ClassName);
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowDown" });
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowDown" });
+        JSInterop.VerifyInvoke("scrollIntoView", 3);
+        Assert.Equal("num-ResultView-Item1", JSInterop.Invocations["scrollIntoView"][^1].Arguments[0]);
+
+        cut.Find("input").KeyDown(new KeyboardEventArgs { Key = "Enter" });
+
+        Assert.Equal(2, value);
+        Assert.Empty(cut.FindAll("[role=listbox]"));
+    }
+
+    [Fact]
+    public void Escape_closes_without_picking_and_Clearable_clears()
+    {
+        var values = new List<int?>();
+        var cut = Render<Select<int?>>(p => p
+            .Add(x => x.Items, [1, 2, 3])
+            .Add(x => x.Value, 3)
+            .Add(x => x.Clearable, true)
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+        cut.Find("input").Click();
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowDown" });
+
+        cut.Find("input").KeyDown(new KeyboardEventArgs { Key = "Escape" });
+        Assert.Empty(cut.FindAll("[role=listbox]"));
+        Assert.Empty(values);
+
+        cut.Find("button.clear-button").Click();
+        Assert.Equal([null], values);
+        Assert.Equal(string.Empty, cut.Find("input").GetAttribute("value"));
+    }
+}
