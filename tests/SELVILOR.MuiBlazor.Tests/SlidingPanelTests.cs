@@ -102,4 +102,26 @@ public class SlidingPanelTests : MuiTestContext
         Assert.Contains("wf-mui-side-menu-closed", cut.Find(".wf-mui-side-menu").ClassName);
         Assert.Contains("wf-mui-layout-container-lg", cut.Find(".wf-mui-layout-container").ClassName);
     }
+
+    [Fact]
+    public void SideMenu_in_a_FluidContainer_toggles_and_follows_the_window_width()
+    {
+        JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(1280);
+        var cut = Render<FluidContainer>(p => p.Add(x => x.ChildContent, b =>
+        {
+            b.OpenComponent<SideMenu>(0);
+            b.CloseComponent();
+        }));
+        cut.WaitForAssertion(() => Assert.Contains("padding-inline-start: 150px;", cut.Find(".wf-mui-layout-container-fluid").GetAttribute("style")));
+        Assert.DoesNotContain("closed", cut.Find(".wf-mui-side-menu").ClassName);
+
+        cut.Find(".wf-mui-side-menu-toggler button").Click();
+        Assert.Contains("wf-mui-side-menu-closed", cut.Find(".wf-mui-side-menu").ClassName);
+
+        var resize = (WindowResizeService)Services.GetRequiredService<IWindowResizeService>();
+        cut.InvokeAsync(() => resize.ViewPortWidthChanged(1000));
+        cut.WaitForAssertion(() => Assert.DoesNotContain("closed", cut.Find(".wf-mui-side-menu").ClassName));
+        cut.InvokeAsync(() => resize.ViewPortWidthChanged(420));
+        cut.WaitForAssertion(() => Assert.Contains("wf-mui-side-menu-closed", cut.Find(".wf-mui-side-menu").ClassName));
+    }
 }

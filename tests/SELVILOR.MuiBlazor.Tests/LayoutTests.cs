@@ -1,0 +1,101 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace SELVILOR.MuiBlazor.Tests;
+
+public class LayoutTests : MuiTestContext
+{
+    [Fact]
+    public async Task Top_AppBar_registers_the_scroll_watcher_and_disposes_it_and_a_bottom_bar_does_not_register()
+    {
+        var top = Render<AppBar>(p => p.AddChildContent("Title"));
+        Render<AppBar>(p => p.Add(x => x.Bottom, true));
+
+        Assert.Equal("appBar-top", top.Find("header").Id);
+        JSInterop.VerifyInvoke("registerScrollWatcher", 1);
+
+        await DisposeComponentsAsync();
+        JSInterop.VerifyInvoke("disposeScrollWatcher", 2);
+    }
+
+    [Fact]
+    public void Navbar_item_opens_its_dropdown_by_click_hover_and_keys_and_follows_the_active_link()
+    {
+        JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(1280);
+        RenderFragment children = b =>
+        {
+            b.OpenComponent<NavbarItem>(0);
+            b.AddComponentParameter(1, "Text", "Shoes");
+            b.AddComponentParameter(2, "Href", "products/shoes");
+            b.CloseComponent();
+        };
+        var cut = Render<Navbar>(p => p.Add(x => x.ChildContent, b =>
+        {
+            b.OpenComponent<NavbarItem>(0);
+            b.AddComponentParameter(1, "Text", "Products");
+            b.AddComponentParameter(2, "ChildItems", children);
+            b.CloseComponent();
+        }));
+        var dropdown = () => cut.Find(".wf-mui-navbar-dropdown").ClassName;
+        Assert.DoesNotContain("visible", dropdown());
+
+        cut.Find("button").Click();
+        Assert.Contains("wf-mui-navbar-dropdown-visible", dropdown());
+        cut.Find("button").KeyDown(new KeyboardEventArgs { Key = "Escape" });
+        Assert.DoesNotContain("visible", dropdown());
+        cut.Find("button").KeyDown(new KeyboardEventArgs { Key = "ArrowDown" });
+        Assert.Contains("wf-mui-navbar-dropdown-visible", dropdown());
+        cut.Find(".wf-mui-navbar-item").MouseLeave();
+        Assert.DoesNotContain("visible", dropdown());
+        cut.Find(".wf-mui-navbar-item").MouseEnter();
+        Assert.Contains("wf-mui-navbar-dropdown-visible", dropdown());
+
+        cut.InvokeAsync(() => Services.GetRequiredService<NavigationManager>().NavigateTo("products/shoes"));
+
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".wf-mui-navbar-item-active").Count));
+    }
+
+    [Fact]
+    public void Navbar_item_does_not_open_on_hover_at_phone_width()
+    {
+        JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(400);
+        var cut = Render<NavbarItem>(p => p.Add(x => x.Text, "Products").Add(x => x.ChildItems, b => b.AddContent(0, "child")));
+
+        cut.Find(".wf-mui-navbar-item").MouseEnter();
+
+        Assert.DoesNotContain("visible", cut.Find(".wf-mui-navbar-dropdown").ClassName);
+    }
+
+    [Fact]
+    public void Drawer_shows_its_header_body_and_footer_at_the_themes_width_for_its_side()
+    {
+        var cut = Render<Drawer>(p => p
+            .Add(x => x.Opened, true)
+            .Add(x => x.ChildContent, b =>
+            {
+                b.OpenComponent<DrawerHeader>(0);
+                b.AddComponentParameter(1, "ChildContent", (RenderFragment)(c => c.AddContent(0, "head")));
+                b.CloseComponent();
+                b.OpenComponent<DrawerBody>(2);
+                b.AddComponentParameter(3, "ChildContent", (RenderFragment)(c => c.AddContent(0, "body")));
+                b.CloseComponent();
+                b.OpenComponent<DrawerFooter>(4);
+                b.AddComponentParameter(5, "ChildContent", (RenderFragment)(c => c.AddContent(0, "foot")));
+                b.CloseComponent();
+            }));
+
+        var drawer = cut.Find("aside");
+        Assert.Equal("wf-mui-drawer wf-mui-drawer-start wf-mui-drawer-open", drawer.ClassName);
+        Assert.Equal("width: 250px;", drawer.GetAttribute("style"));
+        Assert.Null(drawer.GetAttribute("role"));
+        Assert.Equal(["head", "body", "foot"], drawer.Children.Select(x => x.TextContent));
+        Assert.Equal("header", drawer.Children[0].TagName.ToLowerInvariant());
+
+        cut.Render(p => p.Add(x => x.Opened, false).Add(x => x.Position, DrawerPosition.End).Add(x => x.Width, "40%"));
+        Assert.Equal("wf-mui-drawer wf-mui-drawer-end", cut.Find("aside").ClassName);
+        Assert.Equal("width: 40%;", cut.Find("aside").GetAttribute("style"));
+    }
+}
