@@ -73,13 +73,7 @@ namespace SELVILOR.MuiBlazor
             _timeValue = Value == null ? null : TimeOnly.FromDateTime(Value.Value.DateTime);
         }
         
-        private string ClassName => ClassBuilder.Create("wf-mui-field wf-mui-field-single-line wf-mui-datetimepicker")
-            .AddClass($"wf-mui-field-{Variant ?? Theme.LayoutProperties.DefaultVariant}")
-            .AddClass("dense", Dense)
-            .AddClass("hasValue", Value != null)
-            .AddClass("wf-mui-field-error", HasErrors)
-            .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
-            .Build();
+        private string ClassName => PickerClassName("wf-mui-datetimepicker");
         private DateTimeOffset? _lastParameterValue;
         private bool _parameterValueInitialized;
 

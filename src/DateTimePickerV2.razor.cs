@@ -72,14 +72,7 @@ public partial class DateTimePickerV2 : MuiInputBase<DateTimeOffset?>
         _timeValue = newTimeValue;
     }
 
-    private string ClassName =>
-        ClassBuilder.Create("wf-mui-field wf-mui-field-single-line wf-mui-datetimepicker")
-            .AddClass($"wf-mui-field-{Variant ?? Theme.LayoutProperties.DefaultVariant}")
-            .AddClass("dense", Dense)
-            .AddClass("hasValue", Value.HasValue)
-            .AddClass("wf-mui-field-error", HasErrors)
-            .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
-            .Build();
+    private string ClassName => PickerClassName("wf-mui-datetimepicker");
 
     private void InvokeCallback()
     {

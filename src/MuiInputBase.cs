@@ -184,7 +184,7 @@ public class MuiInputBase<T> : MuiComponentsBase, IDisposable
     private EditContext? _currentEditContext;
     private FieldIdentifier _fieldIdentifier;
     /// <summary>
-    /// The classes of a single-line picker field, as DateTimePicker builds its own: the variant
+    /// The classes of a single-line picker field, shared by the date and time pickers: the variant
     /// comes from Variant, else the theme's DefaultVariant.
     /// </summary>
     protected string PickerClassName(string pickerClass) => ClassBuilder.Create("wf-mui-field wf-mui-field-single-line")
