@@ -92,9 +92,6 @@ namespace SELVILOR.MuiBlazor
         }
 
         /// <summary>
-        /// Fetches data from the backend service, adding results to <see cref="Value"/>.
-        /// </summary>
-        /// <summary>
         /// A table given a FetchMethod fetches its data once when it is initialised.
         /// </summary>
         protected override async Task OnInitializedAsync()
@@ -103,6 +100,9 @@ namespace SELVILOR.MuiBlazor
                 await FetchData();
         }
 
+        /// <summary>
+        /// Fetches data from the backend service, adding results to <see cref="Value"/>.
+        /// </summary>
         public override async Task FetchData()
         {
             if (FetchMethod is null)
