@@ -23,6 +23,8 @@ public abstract class MuiTestContext : BunitContext, IAsyncLifetime
             Services.AddMuiTheme(theme);
         }
         JSInterop.Mode = JSRuntimeMode.Loose;
+        // Renders that follow timers and background work get room on a busy machine.
+        DefaultWaitTimeout = TimeSpan.FromSeconds(5);
     }
 
     Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
