@@ -66,8 +66,9 @@ public class PopoverService : IPopoverService
                 "No PopoverProvider is subscribed. Add <PopoverProvider /> to the layout, before the content that holds popovers.");
         }
 
-        var holder = new PopoverHolder(popover.Id, Now);
-        holder.CopyFrom(popover, Now);
+        var now = Now;
+        var holder = new PopoverHolder(popover.Id, now);
+        holder.CopyFrom(popover, now);
         _holders[popover.Id] = holder;
         StartMonitoring();
         await NotifyAsync(PopoverHolderOperation.Create, holder);
