@@ -159,7 +159,9 @@ public class PopoverService : IPopoverService
     }
 
     /// <summary>
-    /// Every MonitoringInterval hands the holders not yet connected to the service.
+    /// Every MonitoringInterval hands the holders not yet connected to the service. It is started
+    /// from a component's render, so its ticks leave that synchronization context: the loop must
+    /// not hold the renderer's dispatcher, and a removal reaches the provider through InvokeAsync.
     /// </summary>
     private sealed class PopoverMonitor(PopoverService service) : BackgroundWorkerBase
     {
@@ -168,12 +170,12 @@ public class PopoverService : IPopoverService
             using var timer = new PeriodicTimer(service.PopoverOptions.MonitoringInterval, service._timeProvider);
             try
             {
-                while (await timer.WaitForNextTickAsync(stoppingToken))
+                while (await timer.WaitForNextTickAsync(stoppingToken).ConfigureAwait(false))
                 {
                     var waiting = service._holders.Values.Where(x => !x.IsConnected).ToArray();
                     if (waiting.Length > 0)
                     {
-                        await service.OnBatchTimerElapsedAsync(waiting, stoppingToken);
+                        await service.OnBatchTimerElapsedAsync(waiting, stoppingToken).ConfigureAwait(false);
                     }
                 }
             }
