@@ -92,13 +92,10 @@ namespace SELVILOR.MuiBlazor
         }
 
         /// <summary>
-        /// A table given a FetchMethod fetches its data once when it is initialised.
+        /// A table given a FetchMethod fetches its data once when it is initialised; without one,
+        /// FetchData does nothing.
         /// </summary>
-        protected override async Task OnInitializedAsync()
-        {
-            if (FetchMethod is not null)
-                await FetchData();
-        }
+        protected override Task OnInitializedAsync() => FetchData();
 
         /// <summary>
         /// Fetches data from the backend service, adding results to <see cref="Value"/>.
