@@ -32,9 +32,6 @@ public class Icon : MuiComponentsBase
     {
         __builder.OpenElement(0, "span");
         __builder.AddAttribute(1, "class", Classname);
-        // Clicks on the icon stop propagating, so an enclosing element's onclick handler never
-        // receives them.
-        __builder.AddEventStopPropagationAttribute(2, "onclick", true);
         // Decorative icons are hidden from assistive technology. Otherwise the span is exposed as
         // an image, and AriaLabel should name it.
         __builder.AddAttribute(3, "aria-hidden", IsDecorative ? "true" : null);

@@ -49,6 +49,21 @@ public class ActionTests : MuiTestContext
     }
 
     [Fact]
+    public void A_click_on_an_icon_reaches_the_control_around_it()
+    {
+        var clicks = 0;
+        var fab = Render<FloatingActionButton>(p => p.Add(x => x.Icon, MaterialSymbols.Check).Add(x => x.OnClick, () => clicks++));
+        fab.Find(".wf-mui-icon").Click();
+        var item = Render<MenuItem>(p => p
+            .Add(x => x.Text, "Run")
+            .Add(x => x.Icon, MaterialSymbols.Check)
+            .Add(x => x.OnClick, () => clicks++));
+        item.Find(".wf-mui-icon").Click();
+
+        Assert.Equal(2, clicks);
+    }
+
+    [Fact]
     public void FabMenu_opens_moves_focus_runs_an_action_and_closes_on_Escape()
     {
         var ran = new List<string>();
