@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace SELVILOR.MuiBlazor
 {
@@ -57,6 +58,9 @@ namespace SELVILOR.MuiBlazor
             __builder.AddAttribute(16, "checked", Value);
             __builder.AddAttribute(17, "disabled", Disabled);
             __builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, HandleChange));
+            // A read-only box keeps the browser from toggling it, as the next render sends the
+            // same checked value and would not undo the toggle.
+            __builder.AddEventPreventDefaultAttribute(25, "onclick", ReadOnly);
             __builder.CloseElement();
             // The visible box is drawn by this span and hidden from assistive technology, since
             // the real input already carries the state.

@@ -18,13 +18,18 @@ namespace SELVILOR.MuiBlazor
         public EventCallback<bool> CheckedChanged { get; set; }
 
         /// <summary>
-        /// Outside a RadioGroup a fresh, unrendered group stands in, so selection is written only
-        /// to that private group.
+        /// Outside a RadioGroup a fresh, unrendered group stands in for its name and states, and
+        /// Checked and CheckedChanged carry the selection.
         /// </summary>
         [CascadingParameter]
-        public RadioGroup<T> RadioGroup { get; set; } = new RadioGroup<T>();
+        public RadioGroup<T> RadioGroup { get; set; }
 
+        private readonly RadioGroup<T> _standInGroup = new();
         private readonly string _elementId = $"RadioButton_{Guid.NewGuid()}";
+
+        public RadioButton() => RadioGroup = _standInGroup;
+
+        private bool InGroup => RadioGroup != _standInGroup;
 
         private bool GetDisabled()
         {
@@ -32,14 +37,20 @@ namespace SELVILOR.MuiBlazor
         }
 
         /// <summary>
-        /// Checked state comes from the group's Value, compared with T's default equality, not from
-        /// the Checked parameter.
+        /// In a group the checked state comes from the group's Value, compared with T's default
+        /// equality; alone, from the Checked parameter.
         /// </summary>
-        private bool IsChecked => EqualityComparer<T>.Default.Equals(Value, RadioGroup.Value);
+        private bool IsChecked => InGroup ? EqualityComparer<T>.Default.Equals(Value, RadioGroup.Value) : Checked;
 
         private async Task SelectAsync()
         {
-            await RadioGroup.SetSelectedRadioAsync(this);
+            if (InGroup)
+            {
+                await RadioGroup.SetSelectedRadioAsync(this);
+                return;
+            }
+            Checked = true;
+            await CheckedChanged.InvokeAsync(true);
         }
 
         private Task OnClickAsync()
@@ -50,7 +61,7 @@ namespace SELVILOR.MuiBlazor
                 return Task.CompletedTask;
             }
 
-            return RadioGroup.SetSelectedRadioAsync(this);
+            return SelectAsync();
         }
 
         private async Task HandleKeyDownAsync(KeyboardEventArgs keyboardEventArgs)

@@ -52,10 +52,18 @@ public partial class RangeSlider : MuiInputBase<RangeSliderValue>
     /// range. For example, with Min 0, Max 100, Step 1, the value (70, 20) reads as (70, 70).
     /// </summary>
     private RangeSliderValue CurrentValue => new(
-        SliderScale.Normalize(Value.Lower, Min, Max, Step),
-        Math.Max(
-            SliderScale.Normalize(Value.Lower, Min, Max, Step),
-            SliderScale.Normalize(Value.Upper, Min, Max, Step)));
+        Snap(Value.Lower),
+        Math.Max(Snap(Value.Lower), Snap(Value.Upper)));
+
+    /// <summary>
+    /// Step 0 slides continuously: a value is only clamped to the bounds, and the inputs take any
+    /// step.
+    /// </summary>
+    private double Snap(double value) => Step == 0
+        ? (double.IsFinite(value) ? Math.Clamp(value, Min, Max) : Min)
+        : SliderScale.Normalize(value, Min, Max, Step);
+
+    private string StepAttribute => Step == 0 ? "any" : SliderScale.Format(Step);
 
     private string ClassName => ClassBuilder
         .Create("wf-mui-slider wf-mui-range-slider")
@@ -68,7 +76,7 @@ public partial class RangeSlider : MuiInputBase<RangeSliderValue>
     {
         // Scale settings are checked on every parameter update, before the base class processes
         // the new parameters.
-        SliderScale.Validate(Min, Max, Step);
+        SliderScale.Validate(Min, Max, Step, continuousAllowed: true);
         base.OnParametersSet();
     }
 
@@ -80,7 +88,7 @@ public partial class RangeSlider : MuiInputBase<RangeSliderValue>
             return;
         }
 
-        parsed = SliderScale.Normalize(parsed, Min, Max, Step);
+        parsed = Snap(parsed);
         // The clamp below compares against the normalized snapshot rather than the raw Value, so a
         // thumb can never pass the other one. Dragging the lower thumb to 90 while the upper sits
         // at 60 yields (60, 60).

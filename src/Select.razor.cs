@@ -221,8 +221,7 @@ public class Select<T> : MuiInputBase<T>
     private int? GetSelectedIndex() => _selectedIndex;
 
     /// <summary>
-    /// The keyboard highlight wins; otherwise an item counts as selected when its ToString equals
-    /// Value's, not by Equals.
+    /// The keyboard highlight wins; otherwise an item counts as selected when it equals Value.
     /// </summary>
     private string? SelectItemClass(int index, T item)
     {
@@ -241,9 +240,9 @@ public class Select<T> : MuiInputBase<T>
             return null;
         }
 
-        return item.ToString() != Value.ToString()
-            ? null
-            : "selected-item";
+        return EqualityComparer<T>.Default.Equals(item, Value)
+            ? "selected-item"
+            : null;
     }
 
     private void ToggleDropDownAsync() => _showResult = !_showResult;
@@ -263,6 +262,10 @@ public class Select<T> : MuiInputBase<T>
 
     private async Task ClearSearchField()
     {
+        if (Disabled)
+        {
+            return;
+        }
         Value = default;
         await NotifyValueChangedAsync();
         await CloseDropDownAsync();
@@ -304,6 +307,10 @@ public class Select<T> : MuiInputBase<T>
 
     private async Task HandleKeyDownAsync(KeyboardEventArgs args)
     {
+        if (Disabled)
+        {
+            return;
+        }
         SetPreventKeyFlag(args);
 
         switch (args.Key)
@@ -330,6 +337,10 @@ public class Select<T> : MuiInputBase<T>
     {
         // Arrow keys move on keyup while Enter, Tab and Escape act on keydown, so one key press is
         // not handled twice.
+        if (Disabled)
+        {
+            return;
+        }
         SetPreventKeyFlag(args);
 
         var selectedIdx = GetSelectedIndex();
@@ -375,6 +386,10 @@ public class Select<T> : MuiInputBase<T>
 
     private async Task HandleSelectAsync(T item)
     {
+        if (Disabled)
+        {
+            return;
+        }
         // The setter updates the shown text and closes the list before the parent is notified.
         Value = item;
         await NotifyValueChangedAsync();
@@ -397,6 +412,7 @@ public class Select<T> : MuiInputBase<T>
         builder.AddAttribute(9, "id", Id);
         // Read-only, so the value changes only by picking from the list or clearing it.
         builder.AddAttribute(10, "readonly");
+        builder.AddAttribute(58, "disabled", Disabled);
         builder.AddAttribute(11, "placeholder", VisiblePlaceholder);
         builder.AddAttribute(12, "onfocus", EventCallback.Factory.Create<FocusEventArgs>(this, HandleInputFocus));
         builder.AddAttribute(13, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, HandleInputBlur));
@@ -433,6 +449,7 @@ public class Select<T> : MuiInputBase<T>
             builder.AddComponentParameter(33, "MaterialSymbol", MaterialSymbols.Clear);
             builder.AddComponentParameter(34, "Size", Sizes.Small);
             builder.AddComponentParameter(35, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearSearchField));
+            builder.AddComponentParameter(59, "Disabled", Disabled);
             builder.CloseComponent();
         }
 
@@ -443,7 +460,7 @@ public class Select<T> : MuiInputBase<T>
             builder.AddComponentParameter(38, "Icon", MaterialSymbols.ArrowDropDown);
             builder.AddComponentParameter(39, "ToggledIcon", MaterialSymbols.ArrowDropUp);
             builder.AddComponentParameter(40, "Toggled", _showResult);
-            builder.AddComponentParameter(41, "ToggledChanged", EventCallback.Factory.Create<bool>(this, value => _showResult = value));
+            builder.AddComponentParameter(41, "ToggledChanged", EventCallback.Factory.Create<bool>(this, value => _showResult = value && !Disabled));
             builder.CloseComponent();
         }
 
@@ -466,8 +483,6 @@ public class Select<T> : MuiInputBase<T>
                 builder.AddAttribute(48, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => HandleSelectAsync(item)));
                 builder.AddAttribute(49, "class", SelectItemClass(index++, item));
                 builder.AddAttribute(50, "role", "option");
-                // aria-selected uses Equals, while the highlight class uses ToString, so the two
-                // can disagree for one item.
                 builder.AddAttribute(51, "aria-selected", Value is not null && Value.Equals(item) ? "true" : "false");
 
                 if (ResultTemplate != null)

@@ -87,11 +87,14 @@ internal static class SliderScale
     /// </summary>
     internal static string Format(double value) => value.ToString("G", System.Globalization.CultureInfo.InvariantCulture);
 
-    internal static void Validate(double min, double max, double step)
+    /// <summary>
+    /// With continuousAllowed a step of 0 passes too, for a slider that then does not snap.
+    /// </summary>
+    internal static void Validate(double min, double max, double step, bool continuousAllowed = false)
     {
         if (!double.IsFinite(min) || !double.IsFinite(max) || max <= min)
             throw new ArgumentException("Slider bounds must be finite and Max must exceed Min.");
-        if (!double.IsFinite(step) || step <= 0) throw new ArgumentOutOfRangeException(nameof(step), "Step must be finite and positive.");
+        if (!double.IsFinite(step) || step < 0 || (step == 0 && !continuousAllowed)) throw new ArgumentOutOfRangeException(nameof(step), "Step must be finite and positive.");
     }
 
     internal static double Normalize(double value, double min, double max, double step)

@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace SELVILOR.MuiBlazor
 {
@@ -52,11 +53,12 @@ namespace SELVILOR.MuiBlazor
             __builder.AddAttribute(8, "aria-readonly", ReadOnly.ToString().ToLowerInvariant());
             __builder.AddAttribute(9, "aria-invalid", HasErrors.ToString().ToLowerInvariant());
             __builder.AddAttribute(10, "aria-describedby", ValidationAriaDescribedBy);
-            // Rendered from Value, so the box re-renders to the bound state after an ignored
-            // click.
+            // Rendered from Value; a read-only switch also prevents its click's default, since a
+            // re-render with the same checked value would not undo the browser's toggle.
             __builder.AddAttribute(11, "checked", Value);
             __builder.AddAttribute(12, "disabled", Disabled);
             __builder.AddAttribute(13, "onchange", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ChangeEventArgs>(this, HandleChange));
+            __builder.AddEventPreventDefaultAttribute(23, "onclick", ReadOnly);
             __builder.CloseElement();
             __builder.AddMarkupContent(14, "\n        ");
             __builder.OpenElement(15, "label");

@@ -59,10 +59,14 @@ namespace SELVILOR.MuiBlazor
             if (Immediate) await CommitDraftAsync();
         }
 
+        /// <summary>
+        /// A change event is the browser's commit (it comes before an implicit submit on Enter),
+        /// so the draft is committed with or without Immediate.
+        /// </summary>
         private async Task HandleChange(ChangeEventArgs args)
         {
             SetDraft(args.Value as string);
-            if (Immediate) await CommitDraftAsync();
+            await CommitDraftAsync();
         }
 
         private async Task HandleFieldBlur()

@@ -39,10 +39,13 @@ public class InputTests : MuiTestContext
         Assert.Empty(values);
         cut.Find("input").Blur();
         Assert.Equal(["Ada"], values);
+        // The change event before an implicit submit on Enter commits without a blur.
+        cut.Find("input").Change("Ada B");
+        Assert.Equal(["Ada", "Ada B"], values);
 
         cut.Render(p => p.Add(x => x.Immediate, true));
         cut.Find("input").Input("Ada L");
-        Assert.Equal(["Ada", "Ada L"], values);
+        Assert.Equal(["Ada", "Ada B", "Ada L"], values);
     }
 
     [Fact]
@@ -76,6 +79,56 @@ public class InputTests : MuiTestContext
         toggle.Find("input").Change(false);
         Assert.True(checkedValue);
         Assert.True(switchValue);
+    }
+
+    [Fact]
+    public void Read_only_boxes_keep_the_browser_from_toggling_them()
+    {
+        const string prevented = "blazor:onclick:preventDefault";
+        var box = Render<CheckBox>(p => p.Add(x => x.ReadOnly, true));
+        var toggle = Render<Switch>(p => p.Add(x => x.ReadOnly, true));
+        RenderFragment radio = b =>
+        {
+            b.OpenComponent<RadioButton<string>>(0);
+            b.AddComponentParameter(1, "Value", "a");
+            b.CloseComponent();
+        };
+        var group = Render<RadioGroup<string>>(p => p.Add(x => x.ReadOnly, true).Add(x => x.ChildContent, radio));
+
+        Assert.True(box.Find("input").HasAttribute(prevented));
+        Assert.True(toggle.Find("input").HasAttribute(prevented));
+        Assert.True(group.Find("input").HasAttribute(prevented));
+        box.Render(p => p.Add(x => x.ReadOnly, false));
+        Assert.False(box.Find("input").HasAttribute(prevented));
+    }
+
+    [Fact]
+    public void A_RadioButton_outside_a_group_follows_Checked_and_raises_CheckedChanged()
+    {
+        bool? raised = null;
+        var cut = Render<RadioButton<string>>(p => p.Add(x => x.Checked, false).Add(x => x.CheckedChanged, v => raised = v));
+        Assert.Equal("false", cut.Find("input").GetAttribute("aria-checked"));
+
+        cut.Find("input").Click();
+
+        Assert.True(raised);
+        Assert.Equal("true", cut.Find("input").GetAttribute("aria-checked"));
+    }
+
+    [Fact]
+    public void RangeSlider_Step_0_slides_continuously_and_a_negative_Step_is_rejected()
+    {
+        RangeSliderValue value = default;
+        var cut = Render<RangeSlider>(p => p
+            .Add(x => x.Step, 0)
+            .Add(x => x.Value, new RangeSliderValue(20, 60))
+            .Add(x => x.ValueChanged, v => value = v));
+
+        cut.Find("input[id$='-lower']").Input("20.37");
+
+        Assert.Equal(new RangeSliderValue(20.37, 60), value);
+        Assert.Equal("any", cut.Find("input[id$='-upper']").GetAttribute("step"));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Render<RangeSlider>(p => p.Add(x => x.Step, -1)));
     }
 
     [Fact]

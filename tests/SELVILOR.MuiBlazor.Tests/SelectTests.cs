@@ -67,4 +67,40 @@ public class SelectTests : MuiTestContext
         Assert.Equal([null], values);
         Assert.Equal(string.Empty, cut.Find("input").GetAttribute("value"));
     }
+
+    private sealed record Fruit(string Name)
+    {
+        // No ToString of its own: every Fruit gives the same text.
+        public override string ToString() => nameof(Fruit);
+    }
+
+    [Fact]
+    public void Only_the_item_equal_to_Value_is_highlighted()
+    {
+        Fruit[] fruits = [new("Apple"), new("Pear")];
+        var cut = Render<Select<Fruit>>(p => p.Add(x => x.Items, fruits).Add(x => x.Value, fruits[1]));
+        cut.Find("input").Click();
+
+        Assert.Equal([null, "selected-item"], cut.FindAll("[role=option]").Select(x => x.GetAttribute("class")));
+    }
+
+    [Fact]
+    public void A_disabled_Select_neither_opens_nor_picks_nor_clears()
+    {
+        var values = new List<int?>();
+        var cut = Render<Select<int?>>(p => p
+            .Add(x => x.Items, [1, 2, 3])
+            .Add(x => x.Value, 3)
+            .Add(x => x.Clearable, true)
+            .Add(x => x.Disabled, true)
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+
+        Assert.True(cut.Find("input").HasAttribute("disabled"));
+        cut.Find("button.dropdown").Click();
+        Assert.Empty(cut.FindAll("[role=option]"));
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowDown" });
+        cut.Find("input").KeyDown(new KeyboardEventArgs { Key = "Enter" });
+        cut.Find("button.clear-button").Click();
+        Assert.Empty(values);
+    }
 }
