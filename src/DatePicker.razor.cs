@@ -214,20 +214,33 @@ public class DatePicker : MuiInputBase<DateOnly?>
     }
 
     /// <summary>
-    /// Does nothing until all three parts have a value, whether pending or taken from Value. The
-    /// parts are joined as year-month-day and parsed with the current culture. A combination that
-    /// parses becomes the selection.
+    /// Does nothing until all three parts have a value, whether pending or taken from Value, and
+    /// the year has four digits. A day past the month's last day is first clamped to it, as a
+    /// typed day is, so a month or year change keeps the date. The parts are joined as
+    /// year-month-day and parsed with the current culture. A combination that parses and lies
+    /// within MinDate and MaxDate becomes the selection; one outside them is refused, and the
+    /// fields keep what was typed.
     /// </summary>
     private async Task NotifyChange()
     {
-        if (Year is null || Month is null || Day is null)
+        if (Year is null || Month is null || Day is null || Year.Length < 4)
         {
             return;
+        }
+
+        if (int.TryParse(Day, out var day) && day > MaxDay)
+        {
+            _day = MaxDay.ToString("00");
         }
 
         try
         {
             var date = DateOnly.Parse($"{Year}-{Month}-{Day}");
+            if (IsDayDisabled(date))
+            {
+                StateHasChanged();
+                return;
+            }
             SelectDate(date);
         }
         catch
@@ -270,8 +283,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
 
     /// <summary>
     /// An empty or non-numeric day counts as 0, so ArrowUp gives 01. ArrowDown wraps from 1 to
-    /// MaxDay, and ArrowUp wraps from MaxDay to 1. Any other key still writes back the current
-    /// value, clamped to at least 1.
+    /// MaxDay, and ArrowUp wraps from MaxDay to 1. Any other key leaves the field as it is.
     /// </summary>
     private void OnKeyDownDay(KeyboardEventArgs e)
     {
@@ -298,6 +310,8 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 }
 
                 break;
+            default:
+                return;
         }
 
         if (faux < MinValue)
@@ -337,7 +351,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
 
     #region Month
     /// <summary>
-    /// Same stepping rules as the day field, with the range 1..12.
+    /// Same stepping rules as the day field, with the range 1..12; other keys leave it as it is.
     /// </summary>
     private void OnKeyDownMonth(KeyboardEventArgs e)
     {
@@ -364,6 +378,8 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 }
 
                 break;
+            default:
+                return;
         }
 
         if (faux < MinValue)
@@ -400,7 +416,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
     #region Year
     /// <summary>
     /// An empty year starts from the current UTC year, so the first ArrowUp gives next year. The
-    /// range wraps between 1753 and 9999 in both directions.
+    /// range wraps between 1753 and 9999 in both directions. Other keys leave the field as it is.
     /// </summary>
     private void OnKeyDownYear(KeyboardEventArgs e)
     {
@@ -427,17 +443,25 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 }
 
                 break;
+            default:
+                return;
         }
 
         Year = faux.ToString();
     }
 
     /// <summary>
-    /// Typed years are clamped to 1753..9999 and padded to four digits. A partial entry such as
-    /// "20" therefore becomes "1753" right away.
+    /// A partial entry such as "20" is kept as typed until it has four digits, or until the field
+    /// loses focus (commit); then the year is clamped to 1753..9999 and padded to four digits.
     /// </summary>
-    private void OnYearInput(string? input)
+    private void OnYearInput(string? input, bool commit = false)
     {
+        if (!commit && input is { Length: < 4 } && int.TryParse(input, out _))
+        {
+            _year = input;
+            return;
+        }
+
         if (int.TryParse(input, out var year))
         {
             if (year < MinYear)
@@ -613,6 +637,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
                     __builder.AddAttribute(48, "aria-describedby", ValidationAriaDescribedBy);
                     __builder.AddAttribute(49, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyDownYear));
                     __builder.AddAttribute(50, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, (e) => OnYearInput(e.Value?.ToString())));
+                    __builder.AddAttribute(137, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, () => OnYearInput(_year, commit: true)));
                     __builder.CloseElement();
                     break;
             }

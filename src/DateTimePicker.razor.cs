@@ -88,9 +88,10 @@ namespace SELVILOR.MuiBlazor
                 return;
             }
 
-            // The date and time text carries no offset, so the parsed value takes the local
-            // offset.
-            Value = DateTimeOffset.Parse($"{_dateValue} {_timeValue}");
+            // The date and time text carries no offset: a bound value keeps its own offset, and
+            // only a new value takes the local one.
+            var parsed = DateTimeOffset.Parse($"{_dateValue} {_timeValue}");
+            Value = Value.HasValue ? new DateTimeOffset(parsed.DateTime, Value.Value.Offset) : parsed;
             NotifyValueChangedAsync();
         }
 

@@ -83,9 +83,10 @@ public partial class DateTimePickerV2 : MuiInputBase<DateTimeOffset?>
             return;
         }
 
-        // Date and time are joined as text in the current culture and reparsed, so the offset
-        // comes from the local zone, not from the value that was bound in.
-        Value = DateTimeOffset.Parse($"{_dateValue} {_timeValue}");
+        // Date and time are joined as text in the current culture and reparsed; a bound value
+        // keeps its own offset, and only a new value takes the local zone's.
+        var parsed = DateTimeOffset.Parse($"{_dateValue} {_timeValue}");
+        Value = Value.HasValue ? new DateTimeOffset(parsed.DateTime, Value.Value.Offset) : parsed;
         NotifyValueChangedAsync();
     }
 

@@ -43,6 +43,63 @@ public class PickerTests : MuiTestContext
     }
 
     [Fact]
+    public void DatePicker_keeps_a_partial_year_as_typed_and_commits_it_at_four_digits()
+    {
+        DateOnly? value = null;
+        var cut = Render<DatePicker>(p => p.Add(x => x.ValueChanged, v => value = v));
+        cut.Find(".day-field").Input("15");
+        cut.Find(".month-field").Input("06");
+
+        foreach (var key in "2024")
+        {
+            // One input event per key, carrying what the field shows plus the key, as in a browser.
+            cut.Find(".year-field").Input(cut.Find(".year-field").GetAttribute("value") + key);
+        }
+
+        Assert.Equal(new DateOnly(2024, 6, 15), value);
+        Assert.Equal("2024", cut.Find(".year-field").GetAttribute("value"));
+    }
+
+    [Fact]
+    public void DatePicker_keys_other_than_the_arrows_leave_the_fields()
+    {
+        var values = new List<DateOnly?>();
+        var empty = Render<DatePicker>(p => p.Add(x => x.ValueChanged, v => values.Add(v)));
+        foreach (var field in empty.FindAll("input").ToList())
+        {
+            field.KeyDown(new KeyboardEventArgs { Key = "Tab" });
+        }
+        Assert.Empty(values);
+        Assert.All(empty.FindAll("input"), x => Assert.Null(x.GetAttribute("value")));
+    }
+
+    [Fact]
+    public void DatePicker_month_change_clamps_the_day_and_keeps_the_date()
+    {
+        var values = new List<DateOnly?>();
+        var cut = Render<DatePicker>(p => p
+            .Add(x => x.Value, new DateOnly(2023, 1, 31))
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+        cut.Find(".month-field").KeyDown(new KeyboardEventArgs { Key = "ArrowUp" });
+        Assert.Equal([new DateOnly(2023, 2, 28)], values);
+    }
+
+    [Fact]
+    public void DatePicker_refuses_a_typed_date_outside_Min_and_MaxDate()
+    {
+        var values = new List<DateOnly?>();
+        var cut = Render<DatePicker>(p => p
+            .Add(x => x.Value, new DateOnly(2024, 5, 10))
+            .Add(x => x.MaxDate, new DateOnly(2024, 5, 20))
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+
+        cut.Find(".day-field").Input("25");
+        Assert.Empty(values);
+        cut.Find(".day-field").Input("19");
+        Assert.Equal([new DateOnly(2024, 5, 19)], values);
+    }
+
+    [Fact]
     public void DatePicker_calendar_disables_days_outside_Min_and_MaxDate()
     {
         var cut = Render<DatePicker>(p => p
@@ -181,6 +238,24 @@ public class PickerTests : MuiTestContext
         cut.FindAll("input")[1].Change("0820");
 
         Assert.Equal(new DateTime(2024, 6, 15, 8, 20, 0), value!.Value.DateTime);
+    }
+
+    [Fact]
+    public void The_date_time_pickers_keep_the_bound_values_offset()
+    {
+        var bound = new DateTimeOffset(2024, 5, 1, 14, 30, 0, TimeSpan.FromHours(2));
+        DateTimeOffset? value = null, valueV2 = null;
+        var cut = Render<DateTimePicker>(p => p.Add(x => x.Value, bound).Add(x => x.ValueChanged, v => value = v));
+        var v2 = Render<DateTimePickerV2>(p => p.Add(x => x.Value, bound).Add(x => x.ValueChanged, v => valueV2 = v));
+
+        cut.Find(".day-field").Input("2");
+        v2.FindAll("input")[0].Change("02/05/2024");
+
+        var expected = new DateTimeOffset(2024, 5, 2, 14, 30, 0, TimeSpan.FromHours(2));
+        Assert.Equal(expected.Offset, value!.Value.Offset);
+        Assert.Equal(expected, value);
+        Assert.Equal(expected.Offset, valueV2!.Value.Offset);
+        Assert.Equal(expected, valueV2);
     }
 
     private IReadOnlyList<AngleSharp.Dom.IElement> FindInProviders(string selector)
