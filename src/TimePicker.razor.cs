@@ -118,8 +118,9 @@ namespace SELVILOR.MuiBlazor
                 return;
             }
 
-            // Clamps to 0–23 and pads to two digits, so "27" becomes "23" and "7" becomes "07".
-            Hours = UseTwelveHours ? GetHour24FormatFrom12Format(hour) : Math.Max(Math.Min(hour, 23), 0).ToString("00");
+            // Clamps to 0–23 (1–12 in twelve-hour mode, where the hour stays a 12-hour hour) and
+            // pads to two digits, so "27" becomes "23" and "7" becomes "07".
+            Hours = UseTwelveHours ? Math.Max(Math.Min(hour, 12), 1).ToString("00") : Math.Max(Math.Min(hour, 23), 0).ToString("00");
             _ = InvokeAsync(StateHasChanged);
         }
 
@@ -170,7 +171,16 @@ namespace SELVILOR.MuiBlazor
             if (_hours is null || _minutes is null)
                 return;
 
-            if (!TimeOnly.TryParse(UseTwelveHours ? $"{_hours}:{_minutes} {_ampm}" : $"{_hours}:{_minutes}", CultureInfo.InvariantCulture, out var time))
+            // In twelve-hour mode the 12-hour hour is made a 24-hour one here, with AM or PM.
+            var hours = _hours;
+            if (UseTwelveHours)
+            {
+                if (!int.TryParse(_hours, NumberStyles.Integer, CultureInfo.InvariantCulture, out var hour12))
+                    return;
+                hours = GetHour24FormatFrom12Format(hour12);
+            }
+
+            if (!TimeOnly.TryParse($"{hours}:{_minutes}", CultureInfo.InvariantCulture, out var time))
                 return;
 
             Value = time;

@@ -212,19 +212,11 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
             return;
         }
 
-        string hours24Format = "";
-        if (UseTwelveHours)
-        {
-            // ...it is an AM or PM setting
-            hours24Format = GetHour24FormatFrom12Format(h, _ampm);
-        }
-        else
-        {
-            // ...it is a 24 hours system
-            hours24Format = Math.Max(Math.Min(h, 23), 0).ToString("00");
-        }
-
-        _hours = hours24Format;
+        // In twelve-hour mode the hour stays a 12-hour hour (1..12); InvokeCallback makes it a
+        // 24-hour one with AM or PM.
+        _hours = UseTwelveHours
+            ? Math.Max(Math.Min(h, 12), 1).ToString("00")
+            : Math.Max(Math.Min(h, 23), 0).ToString("00");
         InvokeAsync(StateHasChanged);
     }
 
@@ -247,8 +239,7 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
 
     private static string GetHour24FormatFrom12Format(int hour12, string ampm)
     {
-        // Hours are clamped to 1..12 first, so 0 is read as 12 and becomes "00" with AM or "12"
-        // with PM.
+        // Hours are clamped to 1..12 first; 12 becomes "00" with AM and stays "12" with PM.
         hour12 = Math.Max(Math.Min(hour12, 12), 1);
 
         return string.Equals(ampm, "PM", StringComparison.OrdinalIgnoreCase)
@@ -298,17 +289,16 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
             return;
         }
 
-        // _hours already holds a 24-hour value, so in twelve-hour mode the parse with the AM/PM
-        // suffix relies on how TimeOnly.Parse reads an hour above 12 next to a designator.
+        // In twelve-hour mode _hours holds a 12-hour hour, made a 24-hour one here with AM or PM.
         var parsedTime = UseTwelveHours
-            ? TimeOnly.Parse($"{_hours}:{_minutes} {_ampm}")
+            ? TimeOnly.Parse($"{GetHour24FormatFrom12Format(int.Parse(_hours, CultureInfo.InvariantCulture), _ampm)}:{_minutes}", CultureInfo.InvariantCulture)
             : TimeOnly.Parse($"{_hours}:{_minutes}");
 
         Value = parsedTime;
         _ = NotifyValueChangedAsync();
 
-        // Keep the input text in a normalized 24-hour format.
-        Time = parsedTime.ToString("HH:mm");
+        // The input text is the normalized time in the picker's own hour format.
+        Time = parsedTime.ToString(UseTwelveHours ? "hh:mm" : "HH:mm");
     }
 
     /// <summary>
@@ -451,9 +441,8 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
 
             popoverBuilder.OpenComponent<Select<string>>(61);
             popoverBuilder.AddComponentParameter(62, "key", "HourSelect");
-            // In twelve-hour mode the list runs "00" to "12"; a picked "00" is later clamped to
-            // 12.
-            popoverBuilder.AddComponentParameter(63, "Items", Enumerable.Range(0, UseTwelveHours ? 13 : 24).Select(x => x.ToString("0#")).ToArray());
+            // In twelve-hour mode the list runs "01" to "12".
+            popoverBuilder.AddComponentParameter(63, "Items", Enumerable.Range(UseTwelveHours ? 1 : 0, UseTwelveHours ? 12 : 24).Select(x => x.ToString("0#")).ToArray());
             popoverBuilder.AddComponentParameter(64, "Variant", (Variant?)Variants.None);
             popoverBuilder.AddComponentParameter(65, "Class", "ma-0 pa-0 time-field");
             popoverBuilder.AddComponentParameter(66, "HideDropDownIcon", true);

@@ -188,6 +188,48 @@ public class PickerTests : MuiTestContext
     }
 
     [Fact]
+    public void Twelve_hour_pickers_keep_a_typed_hour_when_PM_turns_to_AM()
+    {
+        var values = new List<TimeOnly?>();
+        var v2 = Render<TimePickerV2>(p => p.Add(x => x.UseTwelveHours, true).Add(x => x.ValueChanged, v => values.Add(v)));
+        PickAmPm(v2.FindComponents<Select<string>>().First(), "PM");
+        v2.Find("input").Focus();
+        v2.Find("input").Input("445");
+        v2.Find("input").Blur();
+        Assert.Equal("04:45", v2.Find("input").GetAttribute("value"));
+        PickAmPm(v2.FindComponents<Select<string>>().First(), "AM");
+        Assert.Equal(new TimeOnly(4, 45), values[^1]);
+
+        var v1 = Render<TimePicker>(p => p
+            .Add(x => x.UseTwelveHours, true)
+            .Add(x => x.Value, new TimeOnly(15, 45))
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+        v1.FindAll(".time-field")[0].Focus();
+        v1.FindAll(".time-field")[0].Change("4");
+        v1.FindAll(".time-field")[0].Blur();
+        Assert.Equal("04", v1.FindAll(".time-field")[0].GetAttribute("value"));
+        PickAmPm(v1.FindComponents<Select<string>>().First(), "AM");
+        Assert.Equal(new TimeOnly(4, 45), values[^1]);
+    }
+
+    [Fact]
+    public void TimePickerV2_in_twelve_hour_mode_keeps_the_time_when_the_popover_closes_without_a_pick()
+    {
+        TimeOnly? value = null;
+        var cut = Render<TimePickerV2>(p => p.Add(x => x.UseTwelveHours, true).Add(x => x.ValueChanged, v => value = v));
+        PickAmPm(cut.FindComponents<Select<string>>().First(), "PM");
+        cut.Find("input").Change("0330");
+        Assert.Equal(new TimeOnly(15, 30), value);
+
+        cut.Find("button[aria-label='Open time picker']").Click();
+        var hours = _provider.FindComponents<Select<string>>().First(x => x.Instance.UserAttributes["aria-label"] is "Select hours");
+        Assert.Equal(Enumerable.Range(1, 12).Select(x => x.ToString("00")), hours.Instance.Items);
+        FindInProviders(".wf-mui-overlay-backdrop")[0].Click();
+
+        Assert.Equal(new TimeOnly(15, 30), value);
+    }
+
+    [Fact]
     public void TimePickerV2_popover_selects_set_the_time_when_it_closes()
     {
         TimeOnly? value = null;
@@ -262,6 +304,12 @@ public class PickerTests : MuiTestContext
     {
         _provider.WaitForAssertion(() => Assert.NotEmpty(_provider.FindAll(selector)));
         return _provider.FindAll(selector);
+    }
+
+    private static void PickAmPm(IRenderedComponent<Select<string>> select, string item)
+    {
+        select.Find("input").Click();
+        select.FindAll("[role=option]").Single(x => x.TextContent == item).Click();
     }
 
     private void PickFromSelect(string label, string item)
