@@ -69,12 +69,8 @@ public class MenuItem : MuiComponentsBase
         {
             return;
         }
-        if (Href != null)
-        {
-            Console.WriteLine(Href);
-            NavManager.NavigateTo(Href);
-        }
-        else
+        // An item with Href navigates through its own link, once; OnClick is for the others.
+        if (Href == null)
         {
             Console.WriteLine("Click");
             await OnClick.InvokeAsync(args);   
@@ -140,6 +136,8 @@ public class MenuItem : MuiComponentsBase
             __builder.AddComponentParameter(18, "Match", NavLinkMatch.All);
             __builder.AddComponentParameter(19, "ActiveClass", "active");
             __builder.AddMultipleAttributes(20, UserAttributes);
+            // A disabled item keeps its link from navigating.
+            __builder.AddEventPreventDefaultAttribute(28, "onclick", Disabled);
             __builder.AddAttribute(21, "ChildContent", (RenderFragment)(__builder2 =>
             {
                 if (Icon != null)

@@ -13,6 +13,7 @@ namespace SELVILOR.MuiBlazor
         private bool _isExpanded;
         private bool _isActive;
         private bool _hasActiveDescendant;
+        private int _activeChildReports;
 
         private int _windowWidth;
 
@@ -122,8 +123,8 @@ namespace SELVILOR.MuiBlazor
             // the ancestor chain.
             if (ParentItem is not null && _isActive != wasActive)
             {
-                // A sibling turning inactive clears the parent's flag even if another sibling is
-                // still active; the last change reported wins.
+                // The parent counts these reports, so it stays marked while another child is
+                // still active.
                 ParentItem.SetActiveDescendant(_isActive);
             }
         }
@@ -179,7 +180,7 @@ namespace SELVILOR.MuiBlazor
             }
         }
 
-        private async Task OnKeyDown(KeyboardEventArgs args)
+        private void OnKeyDown(KeyboardEventArgs args)
         {
             if (Disabled)
             {
@@ -196,10 +197,8 @@ namespace SELVILOR.MuiBlazor
             {
                 _isExpanded = false;
             }
-            else if (Href is null && args.Key is "Enter" or " ")
-            {
-                await OnItemClick();
-            }
+            // Enter and Space on an item without Href reach OnItemClick through the native
+            // button's own click.
         }
 
         internal void Collapse()
@@ -237,15 +236,22 @@ namespace SELVILOR.MuiBlazor
 
         /// <summary>
         /// Walks up the cascade so each ancestor, not just the direct parent, is highlighted when a
-        /// nested link is active.
+        /// nested link is active. Each child reports only changes of its own link and of its
+        /// descendants, so counting the reports keeps the item marked while any of them is still
+        /// active, whatever order they come in.
         /// </summary>
         internal void SetActiveDescendant(bool hasActive)
         {
-            _hasActiveDescendant = hasActive;
+            var hadActiveDescendant = _hasActiveDescendant;
+            _activeChildReports += hasActive ? 1 : -1;
+            _hasActiveDescendant = _activeChildReports > 0;
             StateHasChanged();
-            // The parent call runs after this item renders; a root item has no ParentItem, which
-            // ends the chain.
-            ParentItem?.SetActiveDescendant(_hasActiveDescendant);
+            // The parent call runs after this item renders, and only for a change; a root item has
+            // no ParentItem, which ends the chain.
+            if (_hasActiveDescendant != hadActiveDescendant)
+            {
+                ParentItem?.SetActiveDescendant(_hasActiveDescendant);
+            }
         }
 
         public async ValueTask DisposeAsync()

@@ -197,9 +197,14 @@ public class ActionTests : MuiTestContext
         Assert.DoesNotContain("wf-mui-simple-menu-open", cut.Find(".wf-mui-simple-menu").ClassName);
 
         cut.Find("button").Click();
+        // The link navigates by itself, once: the click adds no navigation of its own.
+        Assert.Equal("orders", cut.FindAll(".wf-mui-menuitem")[1].GetAttribute("href"));
         cut.FindAll(".wf-mui-menuitem")[1].Click();
-        Assert.EndsWith("/orders", Services.GetRequiredService<NavigationManager>().Uri);
+        Assert.Empty(Services.GetRequiredService<Bunit.TestDoubles.BunitNavigationManager>().History);
         Assert.DoesNotContain("wf-mui-simple-menu-open", cut.Find(".wf-mui-simple-menu").ClassName);
+
+        var disabled = Render<MenuItem>(p => p.Add(x => x.Text, "Gone").Add(x => x.Href, "orders").Add(x => x.Disabled, true));
+        Assert.True(disabled.Find("a").HasAttribute("blazor:onclick:preventDefault"));
 
         var menu = Render<Menu>(p => p.Add(x => x.Dense, true).AddChildContent("<p>entry</p>"));
         Assert.Equal("wf-mui-menu dense", menu.Find("div").ClassName);

@@ -59,6 +59,43 @@ public class LayoutTests : MuiTestContext
     }
 
     [Fact]
+    public void Navbar_parent_stays_active_while_any_child_is()
+    {
+        RenderFragment children = b =>
+        {
+            foreach (var (name, seq) in new[] { ("a", 0), ("b", 10) })
+            {
+                b.OpenComponent<NavbarItem>(seq);
+                b.AddComponentParameter(seq + 1, "Text", name);
+                b.AddComponentParameter(seq + 2, "Href", name);
+                b.CloseComponent();
+            }
+        };
+        var cut = Render<NavbarItem>(p => p.Add(x => x.Text, "Parent").Add(x => x.ChildItems, children));
+        var navigation = Services.GetRequiredService<NavigationManager>();
+        var parentActive = () => cut.Find(".wf-mui-navbar-item").ClassList.Contains("wf-mui-navbar-item-active");
+
+        cut.InvokeAsync(() => navigation.NavigateTo("b"));
+        cut.WaitForAssertion(() => Assert.True(parentActive()));
+        cut.InvokeAsync(() => navigation.NavigateTo("a"));
+        cut.WaitForAssertion(() => Assert.Single(cut.FindAll("a.active")));
+        Assert.True(parentActive());
+    }
+
+    [Fact]
+    public void Enter_on_a_Navbar_button_item_runs_OnClick_once()
+    {
+        var clicks = 0;
+        var cut = Render<NavbarItem>(p => p.Add(x => x.Text, "Run").Add(x => x.OnClick, () => clicks++));
+
+        // In a browser the native button turns Enter into a click as well.
+        cut.Find("button").KeyDown(new KeyboardEventArgs { Key = "Enter" });
+        cut.Find("button").Click();
+
+        Assert.Equal(1, clicks);
+    }
+
+    [Fact]
     public void Navbar_item_does_not_open_on_hover_at_phone_width()
     {
         JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(400);
