@@ -7,6 +7,7 @@ namespace SELVILOR.MuiBlazor;
 public partial class Tabs : MuiComponentsBase
 {
     private ElementReference _element;
+    private readonly Dictionary<TabPanel, ElementReference> _tabHeads = new();
     private int _activePanelIndex = 0;
 
     internal TabPanel? _activePanel;
@@ -36,6 +37,8 @@ public partial class Tabs : MuiComponentsBase
 
     /// <summary>
     /// Removes a panel and keeps the active views correct; used when a TabPanel disposes or is removed.
+    /// A removal before the active tab moves its index down with it; removing the active tab makes
+    /// the panel that takes its place (or the new last one) active, header and body alike.
     /// </summary>
     internal void RemovePanel(TabPanel? panel)
     {
@@ -47,6 +50,7 @@ public partial class Tabs : MuiComponentsBase
             return;
 
         Panels.RemoveAt(index);
+        _tabHeads.Remove(panel);
 
         // With no panels left the index resets to 0 so a later first panel becomes active.
         if (Panels.Count == 0)
@@ -54,9 +58,12 @@ public partial class Tabs : MuiComponentsBase
             _activePanelIndex = 0;
             _activePanel = null;
         }
-        else if (_activePanelIndex >= Panels.Count)
+        else
         {
-            _activePanelIndex = Math.Max(0, Panels.Count - 1);
+            if (index < _activePanelIndex)
+                _activePanelIndex--;
+            else if (_activePanelIndex >= Panels.Count)
+                _activePanelIndex = Panels.Count - 1;
             _activePanel = Panels[_activePanelIndex];
         }
 
@@ -98,7 +105,7 @@ public partial class Tabs : MuiComponentsBase
         ReRender();
     }
 
-    private void OnKeydown(KeyboardEventArgs e, TabPanel panel)
+    private async Task OnKeydown(KeyboardEventArgs e, TabPanel panel)
     {
         if (Panels.Count == 0)
             return;
@@ -107,41 +114,54 @@ public partial class Tabs : MuiComponentsBase
         if (currentIndex < 0)
             return;
 
-        // Arrow, Home and End keys move the active tab even onto disabled panels; only Enter and
-        // Space go through SelectTab's disabled check.
+        // Arrow, Home and End keys skip disabled panels, as a click and Enter do, and move focus
+        // to the tab they make active.
         switch (e.Key?.ToLowerInvariant())
         {
             case "arrowright":
             case "right":
                 // Wraps around: with 3 panels, right from index 2 goes to 0.
-                currentIndex = (currentIndex + 1) % Panels.Count;
-                _activePanelIndex = currentIndex;
-                ReRender();
+                await MoveToEnabledAsync(currentIndex, 1);
                 break;
 
             case "arrowleft":
             case "left":
-                // Adding Count keeps the left step non-negative: left from 0 with 3 panels gives
-                // 2.
-                currentIndex = (currentIndex - 1 + Panels.Count) % Panels.Count;
-                _activePanelIndex = currentIndex;
-                ReRender();
+                // Left from 0 with 3 panels gives 2.
+                await MoveToEnabledAsync(currentIndex, -1);
                 break;
 
             case "home":
-                _activePanelIndex = 0;
-                ReRender();
+                await MoveToEnabledAsync(-1, 1);
                 break;
 
             case "end":
-                _activePanelIndex = Math.Max(0, Panels.Count - 1);
-                ReRender();
+                await MoveToEnabledAsync(Panels.Count, -1);
                 break;
 
             case "enter":
             case " ":
                 SelectTab(panel);
                 break;
+        }
+    }
+
+    /// <summary>
+    /// Steps from the index in the direction given, wrapping, to the first panel that is not
+    /// disabled; makes it active and focuses its tab, so the next key continues from there, as in
+    /// a roving-tabindex tablist. Nothing moves when every panel is disabled.
+    /// </summary>
+    private async Task MoveToEnabledAsync(int from, int step)
+    {
+        for (var i = 1; i <= Panels.Count; i++)
+        {
+            var index = ((from + step * i) % Panels.Count + Panels.Count) % Panels.Count;
+            if (Panels[index].IsDisabled)
+                continue;
+
+            _activePanelIndex = index;
+            ReRender();
+            await _tabHeads[Panels[index]].FocusAsync();
+            return;
         }
     }
 }

@@ -99,6 +99,60 @@ public class BuildJoinedComponentTests : MuiTestContext
         Assert.Equal("0", cut.FindAll("[role=tab]")[0].GetAttribute("tabindex"));
     }
 
+    private static RenderFragment Panels(params (string Title, bool Disabled)[] panels) => b =>
+    {
+        foreach (var (title, disabled) in panels)
+        {
+            b.OpenComponent<TabPanel>(0);
+            b.SetKey(title);
+            b.AddComponentParameter(1, "Title", title);
+            b.AddComponentParameter(2, "Disabled", disabled);
+            b.AddComponentParameter(3, "ChildContent", (RenderFragment)(c => c.AddContent(0, title + " body")));
+            b.CloseComponent();
+        }
+    };
+
+    [Fact]
+    public void Tabs_arrow_keys_follow_focus_and_skip_disabled_tabs()
+    {
+        var cut = Render<Tabs>(p => p.Add(x => x.ChildContent,
+            Panels(("Inbox", false), ("Drafts", false), ("Archive", true), ("Sent", false), ("Spam", false))));
+        cut.WaitForAssertion(() => Assert.Equal(5, cut.FindAll("[role=tab]").Count));
+        var focused = cut.FindAll("[role=tab]")[0];
+        var focusTargets = new List<string>();
+        var reached = new List<string>();
+
+        for (var i = 1; i <= 3; i++)
+        {
+            focused.KeyDown(new KeyboardEventArgs { Key = "ArrowRight" });
+            // Each step moves focus; bUnit's markup does not name the focused element, so the next
+            // key goes to the tab that took the tab stop.
+            var focus = JSInterop.Invocations["Blazor._internal.domWrapper.focus"];
+            Assert.Equal(i, focus.Count);
+            focusTargets.Add(((ElementReference)focus[^1].Arguments[0]!).Id);
+            focused = cut.Find("[role=tab][tabindex='0']");
+            reached.Add(focused.TextContent.Trim());
+        }
+
+        Assert.Equal(3, focusTargets.Distinct().Count());
+        Assert.Equal(["Drafts", "Sent", "Spam"], reached);
+        cut.WaitForAssertion(() => Assert.Contains("Spam body", cut.Find("[role=tabpanel]").TextContent));
+    }
+
+    [Fact]
+    public void Removing_a_tab_keeps_the_header_and_the_body_on_one_panel()
+    {
+        var cut = Render<Tabs>(p => p.Add(x => x.ChildContent, Panels(("A", false), ("B", false), ("C", false))));
+        cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll("[role=tab]").Count));
+        cut.FindAll("[role=tab]")[1].Click();
+
+        cut.Render(p => p.Add(x => x.ChildContent, Panels(("B", false), ("C", false))));
+
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("[role=tab]").Count));
+        Assert.Equal("B", cut.Find("[role=tab].active").TextContent.Trim());
+        Assert.Contains("B body", cut.Find("[role=tabpanel]").TextContent);
+    }
+
     [Fact]
     public void SearchBar_passes_input_clear_and_submit_through()
     {
