@@ -16,8 +16,8 @@ public class AppBar : MuiComponentsBase, IAsyncDisposable
     public bool Bottom { get; set; }
 
     /// <summary>
-    /// The reference is created on first use, so a bottom bar that never registers gets one only at
-    /// disposal.
+    /// The reference is created on first use, so a bottom bar, which never registers, never gets
+    /// one.
     /// </summary>
     private Lazy<DotNetObjectReference<AppBar>>? _lazyRef;
 
@@ -38,8 +38,13 @@ public class AppBar : MuiComponentsBase, IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
-        LazyRef.Value.Dispose();
-        // Called for bottom bars too, though they never registered a watcher.
+        // Only the bar that registered the watcher holds a reference and disposes the watcher;
+        // otherwise removing a bottom bar would remove the top bar's.
+        if (_lazyRef is null)
+        {
+            return;
+        }
+        _lazyRef.Value.Dispose();
         await JsRuntime!.InvokeVoidAsync("disposeScrollWatcher");
     }
 

@@ -20,7 +20,7 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
                                             .AddClass("wf-mui-side-menu-closed", Closable && _closed)
                                             .Build();
 
-    private string WrapperStyles => StyleBuilder.Create($"--menu-width:{Width}px")
+    private string WrapperStyles => StyleBuilder.Create($"--menu-width:{Width}px;")
                                                 .AddStyle(Style, !string.IsNullOrWhiteSpace(Style))
                                                 .Build();
 

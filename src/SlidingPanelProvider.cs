@@ -86,9 +86,10 @@ public partial class SlidingPanelProvider : MuiComponentsBase, IDisposable
 
         _panels.RemoveAt(_panels.Count - 1);
         
-        // The drawer takes the settings of the panel now on top. With none left, Options is null,
-        // so resize events skip sizing.
+        // The drawer takes the settings of the panel now on top, and its width for the current
+        // window width. With none left, Options is null, so resize events skip sizing.
         Options = _panels.Any() ? _panels.Last().Options : null;
+        OnBreakpointChange(null, _browserViewPortWidth);
 
         InvokeAsync(StateHasChanged);
     }

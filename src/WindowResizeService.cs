@@ -5,6 +5,7 @@ namespace SELVILOR.MuiBlazor;
 public class WindowResizeService : IWindowResizeService
 {
     private IJSRuntime _jsRuntime;
+    private int _listenerCount;
     public event EventHandler<int> OnWindowWidthChange;
 
     public WindowResizeService(IJSRuntime jsRuntime)
@@ -15,6 +16,7 @@ public class WindowResizeService : IWindowResizeService
     /// <inheritdoc />
     public async Task AddResizeListener()
     {
+        _listenerCount++;
         // Passes a reference to this instance so script can call ViewPortWidthChanged back.
         await _jsRuntime.InvokeVoidAsync("addResizeListener", DotNetObjectReference.Create(this));
     }
@@ -28,6 +30,13 @@ public class WindowResizeService : IWindowResizeService
     /// <inheritdoc />
     public async Task RemoveResizeListener()
     {
+        // The script keeps one listener for the window, shared by every component that added it,
+        // so only the last remove takes it away.
+        if (--_listenerCount > 0)
+        {
+            return;
+        }
+        _listenerCount = 0;
         await _jsRuntime.InvokeVoidAsync("removeResizeListener");
     }
 

@@ -9,7 +9,7 @@ namespace SELVILOR.MuiBlazor.Tests;
 public class LayoutTests : MuiTestContext
 {
     [Fact]
-    public async Task Top_AppBar_registers_the_scroll_watcher_and_disposes_it_and_a_bottom_bar_does_not_register()
+    public async Task Top_AppBar_registers_the_scroll_watcher_and_disposes_it_and_a_bottom_bar_does_neither()
     {
         var top = Render<AppBar>(p => p.AddChildContent("Title"));
         Render<AppBar>(p => p.Add(x => x.Bottom, true));
@@ -18,7 +18,7 @@ public class LayoutTests : MuiTestContext
         JSInterop.VerifyInvoke("registerScrollWatcher", 1);
 
         await DisposeComponentsAsync();
-        JSInterop.VerifyInvoke("disposeScrollWatcher", 2);
+        JSInterop.VerifyInvoke("disposeScrollWatcher", 1);
     }
 
     [Fact]

@@ -88,6 +88,10 @@ public class ServiceTests : MuiTestContext
         var reference = JSInterop.VerifyInvoke("addResizeListener").Arguments[0];
         Assert.Equal(1024, service.GetCurrentWindowWidth().Result);
         ((WindowResizeService)service).ViewPortWidthChanged(480);
+        // A second component adds the listener too: the first remove leaves it to that one.
+        service.AddResizeListener();
+        service.RemoveResizeListener();
+        JSInterop.VerifyNotInvoke("removeResizeListener");
         service.RemoveResizeListener();
 
         Assert.IsType<DotNetObjectReference<WindowResizeService>>(reference);

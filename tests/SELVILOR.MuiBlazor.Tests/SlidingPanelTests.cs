@@ -86,6 +86,30 @@ public class SlidingPanelTests : MuiTestContext
     }
 
     [Fact]
+    public void Closing_the_top_panel_brings_back_the_width_of_the_one_below()
+    {
+        var provider = OpenPanel();
+        var narrow = new SlidingPanelOptions
+        {
+            ViewPortSizes = { [ViewPortSizes.Xs] = new SlidingPanelWidth(320, SizeUnits.Pixels) },
+        };
+        provider.InvokeAsync(() => Panels.PerformOpen(new SlidingPanelContent(b => b.AddContent(0, "second body"), null) { Options = narrow }));
+        provider.WaitForAssertion(() => Assert.Contains("width: 320px;", provider.Find(".wf-mui-drawer").GetAttribute("style")));
+
+        provider.InvokeAsync(Panels.PerformClose);
+
+        provider.WaitForAssertion(() => Assert.Contains("width: 100%;", provider.Find(".wf-mui-drawer").GetAttribute("style")));
+    }
+
+    [Fact]
+    public void SideMenu_keeps_its_width_variable_beside_an_apps_Style()
+    {
+        var cut = Render<SideMenu>(p => p.Add(x => x.Style, "top:70px"));
+
+        Assert.Equal("--menu-width:150px; top:70px", cut.Find("[style]").GetAttribute("style")!.Trim());
+    }
+
+    [Fact]
     public void SideMenu_in_a_Container_offsets_it_and_is_closed_at_phone_width()
     {
         JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(500);
