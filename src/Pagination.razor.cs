@@ -12,6 +12,7 @@ namespace SELVILOR.MuiBlazor
         private int _count = 1;
         private int _selected = 1;
         private bool _selectedFirstSet = false;
+        private bool _countSet;
 
         // NOTE: Weirdness to replicate behavior of material ui docs
         // These represents how many pagination items should be
@@ -37,6 +38,7 @@ namespace SELVILOR.MuiBlazor
                 // Count is clamped to at least 1, and Selected is pulled down so it never passes
                 // the new page count.
                 _count = Math.Max(1, value);
+                _countSet = true;
                 Selected = Math.Min(Selected, _count);
             }
         }
@@ -50,16 +52,15 @@ namespace SELVILOR.MuiBlazor
             get => _selected;
             set
             {
-                // NOTE: Implementation is weird to allow changing the pages to be one-way binding
-                // When Selected is changed from the UI the value will be clamped
-                // When Selected is changed from the outside it will not be clamped
+                // Selected is clamped to 1..Count whether it changes from the UI or from the outside.
                 if (_selected == value) return;
                 
-                // The first assignment is stored unclamped, so an initial value from outside stays
-                // as given. Later ones are clamped to 1..Count.
+                // The first assignment may come before Count: it is clamped to Count once Count is
+                // given, and otherwise Count's setter clamps it when it comes. Later ones are
+                // clamped to 1..Count.
                 if (!_selectedFirstSet)
                 {
-                    _selected = value;
+                    _selected = Math.Max(1, _countSet ? Math.Min(value, Count) : value);
                     _selectedFirstSet = true;
                 }
                 else

@@ -19,9 +19,9 @@ public static class SizeUnitsExtensions
 	public static string ToMs(this int? value) => value.HasValue ? value.Value.ToMs() : string.Empty;
 
 	/// <summary>
-	/// The double is formatted with the current culture, so 1.5 may render as "1,5ms" in some
-	/// cultures.
+	/// The double is formatted with the invariant culture, so 1.5 renders as "1.5ms" whatever the
+	/// server's culture; CSS takes no decimal comma.
 	/// </summary>
-	public static string ToMs(this double value) => $"{value}ms";
+	public static string ToMs(this double value) => string.Create(System.Globalization.CultureInfo.InvariantCulture, $"{value}ms");
 	public static string ToMs(this double? value) => value.HasValue ? value.Value.ToMs() : string.Empty;
 }

@@ -3,7 +3,9 @@ namespace SELVILOR.MuiBlazor;
 public partial record SnackbarConfiguration
 {
     /// <summary>
-    /// New snackbars appear bottom-left and filled by default.
+    /// Position and Variant repeat PositionClass and SnackbarVariant, which are the settings the
+    /// snackbars read: they appear where PositionClass puts them (top-left by default), in
+    /// SnackbarVariant.
     /// </summary>
     public Origin Position { get; set; } = Origins.BottomLeft;
 

@@ -109,12 +109,15 @@ public class SnackbarElement : MuiComponentsBase
         __builder.OpenComponent<Spacer>(15);
         __builder.CloseComponent();
         __builder.AddMarkupContent(16, "\n    ");
-        __builder.OpenComponent<IconButton>(17);
-        __builder.AddComponentParameter(18, "MaterialSymbol", MaterialSymbols.Close);
-        __builder.AddComponentParameter(19, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, CloseSnackbar));
-        __builder.AddComponentParameter(20, "Size", Sizes.Small);
-        __builder.AddComponentParameter(21, "AriaLabel", "Close");
-        __builder.CloseComponent();
+        if (EffectiveConfiguration.ShowCloseIcon)
+        {
+            __builder.OpenComponent<IconButton>(17);
+            __builder.AddComponentParameter(18, "MaterialSymbol", MaterialSymbols.Close);
+            __builder.AddComponentParameter(19, "OnClick", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, CloseSnackbar));
+            __builder.AddComponentParameter(20, "Size", Sizes.Small);
+            __builder.AddComponentParameter(21, "AriaLabel", "Close");
+            __builder.CloseComponent();
+        }
         __builder.CloseElement();
     }
 }

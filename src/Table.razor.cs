@@ -120,6 +120,7 @@ namespace SELVILOR.MuiBlazor
             .AddClass("wf-mui-table-rounded", Rounded)
             .AddClass("wf-mui-table-hover", Hover)
             .AddClass($"elevation-{Elevation}")
+            .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
             .Build();
 
         protected override void BuildRenderTree(RenderTreeBuilder __builder)

@@ -202,4 +202,16 @@ public class DisplayTests : MuiTestContext
         Assert.Equal("1 2 3 4 5 6 ... 19 20", Pages());
         Assert.Equal([20, 1], selected.Skip(selected.Count - 2));
     }
+
+    [Fact]
+    public void Pagination_clamps_a_first_Selected_given_before_or_after_Count()
+    {
+        var reported = new List<int>();
+        var after = Render<Pagination>(p => p.Add(x => x.SelectedChanged, v => reported.Add(v)).Add(x => x.Count, 12).Add(x => x.Selected, 30));
+        var before = Render<Pagination>(p => p.Add(x => x.Selected, 5).Add(x => x.Count, 12));
+
+        Assert.Equal("12", after.Find("[aria-current=page]").TextContent);
+        Assert.Equal([12], reported);
+        Assert.Equal("5", before.Find("[aria-current=page]").TextContent);
+    }
 }

@@ -85,7 +85,7 @@ public class HelperTests : MuiTestContext
     }
 
     [Fact]
-    public void ThemeStyleBuilder_writes_numbers_in_the_invariant_culture_and_only_set_typography()
+    public void ThemeStyleBuilder_and_SizeUnits_write_numbers_in_the_invariant_culture_and_only_set_typography()
     {
         var previous = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -101,6 +101,7 @@ public class HelperTests : MuiTestContext
             Assert.Contains("--wf-mui-typography-button-text-transform: uppercase;", css);
             Assert.Contains("--wf-mui-app-bar-height: 0px;", css);
             Assert.StartsWith(":root {", css);
+            Assert.Equal("62.5ms", 62.5d.ToMs());
         }
         finally
         {

@@ -33,6 +33,17 @@ public class SnackbarTests : MuiTestContext
     }
 
     [Fact]
+    public void ShowCloseIcon_false_leaves_the_close_button_out()
+    {
+        var provider = Provider(new SnackbarConfiguration { DisplayTimeout = 0, ShowCloseIcon = false });
+
+        provider.InvokeAsync(() => Snackbars.Add("Saved"));
+
+        provider.WaitForAssertion(() => Assert.Contains("Saved", provider.Markup));
+        Assert.Empty(provider.FindAll("button[aria-label=Close]"));
+    }
+
+    [Fact]
     public void A_short_timeout_removes_a_snackbar()
     {
         var provider = Provider(new SnackbarConfiguration { DisplayTimeout = 50 });

@@ -22,7 +22,9 @@ public class TableTests : MuiTestContext
         var clicked = new List<string>();
         var cut = Render<Table<Person>>(p => p
             .Add(x => x.FetchMethod, () => Task.FromResult(new TableData<Person> { Items = People }))
+            .Add(x => x.Class, "people")
             .Add(x => x.OnRowClick, args => clicked.Add(args.RowItem.Name)));
+        Assert.Contains("people", cut.Find("table").ClassList);
 
         Assert.Equal(["Name", "Age"], cut.FindAll("th").Select(x => x.TextContent));
         Assert.Equal(3, cut.FindAll("tbody tr").Count);
