@@ -236,12 +236,10 @@ public class DatePicker : MuiInputBase<DateOnly?>
         try
         {
             var date = DateOnly.Parse($"{Year}-{Month}-{Day}");
-            if (IsDayDisabled(date))
+            if (!IsDayDisabled(date))
             {
-                StateHasChanged();
-                return;
+                SelectDate(date);
             }
-            SelectDate(date);
         }
         catch
         {
