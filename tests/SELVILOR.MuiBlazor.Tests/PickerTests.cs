@@ -192,12 +192,12 @@ public class PickerTests : MuiTestContext
     {
         var values = new List<TimeOnly?>();
         var v2 = Render<TimePickerV2>(p => p.Add(x => x.UseTwelveHours, true).Add(x => x.ValueChanged, v => values.Add(v)));
-        PickAmPm(v2.FindComponents<Select<string>>().First(), "PM");
+        PickItem(v2.FindComponents<Select<string>>().First(), "PM");
         v2.Find("input").Focus();
         v2.Find("input").Input("445");
         v2.Find("input").Blur();
         Assert.Equal("04:45", v2.Find("input").GetAttribute("value"));
-        PickAmPm(v2.FindComponents<Select<string>>().First(), "AM");
+        PickItem(v2.FindComponents<Select<string>>().First(), "AM");
         Assert.Equal(new TimeOnly(4, 45), values[^1]);
 
         var v1 = Render<TimePicker>(p => p
@@ -208,7 +208,7 @@ public class PickerTests : MuiTestContext
         v1.FindAll(".time-field")[0].Change("4");
         v1.FindAll(".time-field")[0].Blur();
         Assert.Equal("04", v1.FindAll(".time-field")[0].GetAttribute("value"));
-        PickAmPm(v1.FindComponents<Select<string>>().First(), "AM");
+        PickItem(v1.FindComponents<Select<string>>().First(), "AM");
         Assert.Equal(new TimeOnly(4, 45), values[^1]);
     }
 
@@ -217,7 +217,7 @@ public class PickerTests : MuiTestContext
     {
         TimeOnly? value = null;
         var cut = Render<TimePickerV2>(p => p.Add(x => x.UseTwelveHours, true).Add(x => x.ValueChanged, v => value = v));
-        PickAmPm(cut.FindComponents<Select<string>>().First(), "PM");
+        PickItem(cut.FindComponents<Select<string>>().First(), "PM");
         cut.Find("input").Change("0330");
         Assert.Equal(new TimeOnly(15, 30), value);
 
@@ -306,7 +306,7 @@ public class PickerTests : MuiTestContext
         return _provider.FindAll(selector);
     }
 
-    private static void PickAmPm(IRenderedComponent<Select<string>> select, string item)
+    private static void PickItem(IRenderedComponent<Select<string>> select, string item)
     {
         select.Find("input").Click();
         select.FindAll("[role=option]").Single(x => x.TextContent == item).Click();
@@ -316,7 +316,6 @@ public class PickerTests : MuiTestContext
     {
         var select = _provider.FindComponents<Select<string>>()
             .Single(x => x.Instance.UserAttributes.TryGetValue("aria-label", out var l) && (string?)l == label);
-        select.Find("input").Click();
-        select.FindAll("[role=option]").Single(x => x.TextContent == item).Click();
+        PickItem(select, item);
     }
 }
