@@ -221,7 +221,8 @@ public class Select<T> : MuiInputBase<T>
     private int? GetSelectedIndex() => _selectedIndex;
 
     /// <summary>
-    /// The keyboard highlight wins; otherwise an item counts as selected when it equals Value.
+    /// The keyboard highlight wins and is then the only one shown; otherwise an item counts as
+    /// selected when it equals Value.
     /// </summary>
     private string? SelectItemClass(int index, T item)
     {
@@ -230,9 +231,9 @@ public class Select<T> : MuiInputBase<T>
             return null;
         }
 
-        if (GetSelectedIndex() == index)
+        if (GetSelectedIndex() is not null)
         {
-            return "selected-item";
+            return GetSelectedIndex() == index ? "selected-item" : null;
         }
 
         if (item is null || Value is null)
@@ -344,6 +345,13 @@ public class Select<T> : MuiInputBase<T>
         SetPreventKeyFlag(args);
 
         var selectedIdx = GetSelectedIndex();
+
+        // An arrow key on a closed list opens it, so a highlight is always shown before Tab or
+        // Enter picks it.
+        if (!_showResult && args.Key is "ArrowDown" or "ArrowUp")
+        {
+            await OpenDropDownAsync();
+        }
 
         switch (args.Key)
         {

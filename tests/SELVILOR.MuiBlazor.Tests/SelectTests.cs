@@ -85,6 +85,27 @@ public class SelectTests : MuiTestContext
     }
 
     [Fact]
+    public void An_arrow_key_on_a_closed_Select_opens_its_list()
+    {
+        var cut = Render<Select<int?>>(p => p.Add(x => x.Items, [1, 2, 3]));
+
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowDown" });
+
+        Assert.Equal("selected-item", cut.FindAll("[role=option]")[0].ClassName);
+    }
+
+    [Fact]
+    public void A_keyboard_highlight_is_the_only_one_shown()
+    {
+        var cut = Render<Select<string>>(p => p.Add(x => x.Items, ["Apple", "Banana", "Cherry"]).Add(x => x.Value, "Cherry"));
+        cut.Find("input").Click();
+
+        cut.Find("input").KeyUp(new KeyboardEventArgs { Key = "ArrowDown" });
+
+        Assert.Equal(["selected-item", null, null], cut.FindAll("[role=option]").Select(x => x.GetAttribute("class")));
+    }
+
+    [Fact]
     public void A_disabled_Select_neither_opens_nor_picks_nor_clears()
     {
         var values = new List<int?>();
