@@ -131,12 +131,13 @@ public class DatePicker : MuiInputBase<DateOnly?>
     }
 
     /// <summary>
-    /// Upper bound for the day field. It is 31 until both year and month are known. For example,
+    /// Upper bound for the day field. It is 31 until both year and month are known, and a lone "0"
+    /// month or a partial year of zeros is not known yet. For example,
     /// year 2024 and month 02 give 29, and year 2023 and month 02 give 28. Both parts must parse as
     /// integers here, or int.Parse throws.
     /// </summary>
     private int MaxDay =>
-        string.IsNullOrWhiteSpace(Year) || string.IsNullOrWhiteSpace(Month)
+        string.IsNullOrWhiteSpace(Year) || string.IsNullOrWhiteSpace(Month) || Month == "0" || int.Parse(Year) == 0
             ? 31
             : DateTime.DaysInMonth(int.Parse(Year), int.Parse(Month));
 
@@ -214,8 +215,8 @@ public class DatePicker : MuiInputBase<DateOnly?>
     }
 
     /// <summary>
-    /// Does nothing until all three parts have a value, whether pending or taken from Value, and
-    /// the year has four digits. A day past the month's last day is first clamped to it, as a
+    /// Does nothing until all three parts have a value, whether pending or taken from Value, the
+    /// year has four digits and neither day nor month is a lone "0", which is never a date. A day past the month's last day is first clamped to it, as a
     /// typed day is, so a month or year change keeps the date. The parts are joined as
     /// year-month-day and parsed with the current culture. A combination that parses and lies
     /// within MinDate and MaxDate becomes the selection; one outside them is refused, and the
@@ -223,7 +224,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
     /// </summary>
     private async Task NotifyChange()
     {
-        if (Year is null || Month is null || Day is null || Year.Length < 4)
+        if (Year is null || Month is null || Day is null || Year.Length < 4 || Day == "0" || Month == "0")
         {
             return;
         }
@@ -322,7 +323,8 @@ public class DatePicker : MuiInputBase<DateOnly?>
 
     /// <summary>
     /// Typed digits are clamped to the range 1..MaxDay, so "45" in a 30-day month becomes "30".
-    /// Text that is not a number clears the pending day.
+    /// A lone "0" is kept as typed, as a partial year is, so the next digit makes 01 to 09. Text
+    /// that is not a number clears the pending day.
     /// </summary>
     private void OnDayInput(string? input)
     {
@@ -338,7 +340,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 day = MaxDay;
             }
 
-            Day = day.ToString("00");
+            Day = input == "0" ? input : day.ToString("00");
         }
         else
         {
@@ -402,7 +404,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 month = MaxMonth;
             }
 
-            Month = month.ToString("00");
+            Month = input == "0" ? input : month.ToString("00");
         }
         else
         {

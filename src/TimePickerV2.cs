@@ -98,7 +98,8 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
 
     /// <summary>
     /// Value is written only for a complete, valid four-digit entry such as "0930" or "09:30";
-    /// partial text stays in the field untouched.
+    /// partial text stays in the field untouched. In twelve-hour mode the typed hour is a 12-hour
+    /// hour read with AM or PM, as InvokeCallback does, and an hour past 12 waits for OnBlur.
     /// </summary>
     void Input(ChangeEventArgs? e = null)
     {
@@ -111,7 +112,22 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
 
         if (formattedTime.Length == 5 && TimeOnly.TryParse(formattedTime, out var parsedTime))
         {
-            _suppressParameterSync = true;
+            if (UseTwelveHours)
+            {
+                if (parsedTime.Hour > 12)
+                {
+                    return;
+                }
+
+                parsedTime = new TimeOnly(int.Parse(GetHour24FormatFrom12Format(parsedTime.Hour, _ampm), CultureInfo.InvariantCulture), parsedTime.Minute);
+            }
+
+            // Only a new Value comes back as a parameter to consume the flag.
+            if (parsedTime != Value)
+            {
+                _suppressParameterSync = true;
+            }
+
             Value = parsedTime;
             _ = NotifyValueChangedAsync();
         }

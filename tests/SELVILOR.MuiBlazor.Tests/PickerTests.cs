@@ -61,6 +61,24 @@ public class PickerTests : MuiTestContext
     }
 
     [Fact]
+    public void DatePicker_keeps_a_lone_zero_in_the_day_and_month_until_the_next_digit()
+    {
+        var values = new List<DateOnly?>();
+        var cut = Render<DatePicker>(p => p
+            .Add(x => x.Value, new DateOnly(2024, 5, 10))
+            .Add(x => x.ValueChanged, v => values.Add(v)));
+
+        foreach (var (field, key) in new[] { (".day-field", '7'), (".month-field", '3') })
+        {
+            cut.Find(field).Input("0");
+            cut.Find(field).Input(cut.Find(field).GetAttribute("value") + key);
+        }
+        cut.Find(".year-field").Input("0");
+
+        Assert.Equal([new DateOnly(2024, 5, 7), new DateOnly(2024, 3, 7)], values);
+    }
+
+    [Fact]
     public void DatePicker_keys_other_than_the_arrows_leave_the_fields()
     {
         var values = new List<DateOnly?>();
@@ -188,6 +206,19 @@ public class PickerTests : MuiTestContext
     }
 
     [Fact]
+    public void TimePickerV2_in_twelve_hour_mode_reads_typed_digits_with_AM_or_PM_while_typing()
+    {
+        var values = new List<TimeOnly?>();
+        var cut = Render<TimePickerV2>(p => p.Add(x => x.UseTwelveHours, true).Add(x => x.ValueChanged, v => values.Add(v)));
+        PickItem(cut.FindComponents<Select<string>>().First(), "PM");
+
+        cut.Find("input").Input("0815");
+        Assert.Equal([new TimeOnly(20, 15)], values);
+        cut.Find("input").Input("1530");
+        Assert.Equal([new TimeOnly(20, 15)], values);
+    }
+
+    [Fact]
     public void Twelve_hour_pickers_keep_a_typed_hour_when_PM_turns_to_AM()
     {
         var values = new List<TimeOnly?>();
@@ -280,6 +311,19 @@ public class PickerTests : MuiTestContext
         cut.FindAll("input")[1].Change("0820");
 
         Assert.Equal(new DateTime(2024, 6, 15, 8, 20, 0), value!.Value.DateTime);
+    }
+
+    [Fact]
+    public void DateTimePickerV2_clear_empties_a_typed_time_that_repeated_its_value()
+    {
+        var cut = Render<DateTimePickerV2>(p => p.Add(x => x.Clearable, true));
+        cut.FindAll("input")[0].Change("10/10/2024");
+        cut.FindAll("input")[1].Input("100");
+        cut.FindAll("input")[1].Input("1000");
+
+        cut.Find("button[aria-label='Clear date and time']").Click();
+
+        Assert.True(string.IsNullOrEmpty(cut.FindAll("input")[1].GetAttribute("value")));
     }
 
     [Fact]
