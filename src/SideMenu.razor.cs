@@ -27,7 +27,10 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
     private bool _closed;
 
     private void ToggleSideMenu()
-        => _closed = !_closed;
+    {
+        _closed = !_closed;
+        ReportWidth();
+    }
     
     /// <summary>
     /// Listener registration and the initial width check run once, after the first render, because
@@ -46,18 +49,26 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
         // Applies the current width immediately, so a menu first shown on an extra-small screen
         // starts closed without waiting for a resize.
         WindowResizeServiceOnOnWindowWidthChange(null, width);
+    }
+
+    /// <summary>
+    /// Parent containers learn the width the menu takes, its 48px strip when closed, on each open
+    /// or close so they can offset their content; each one is rerendered, since the value is set
+    /// after they have already rendered.
+    /// </summary>
+    private void ReportWidth()
+    {
+        var width = Closable && _closed ? 48 : Width;
 
         if (FluidContainer is not null)
         {
-            // Parent containers learn the menu width here so they can offset their content; each
-            // one is rerendered, since the value is set after they have already rendered.
-            FluidContainer.MenuWidth = Width;
+            FluidContainer.MenuWidth = width;
             FluidContainer.Rerender();
         }
 
         if (Container is not null)
         {
-            Container.MenuWidth = Width;
+            Container.MenuWidth = width;
             Container.Rerender();
         }
     }
@@ -71,6 +82,7 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
         // Every width change overwrites a manual toggle: the menu closes inside the Xs range and
         // reopens outside it.
         _closed = width >= ViewPortSizes.Xs.Minimum && width <= ViewPortSizes.Xs.Maximum;
+        ReportWidth();
 
         await InvokeAsync(StateHasChanged);
     }

@@ -110,7 +110,7 @@ public class SlidingPanelTests : MuiTestContext
     }
 
     [Fact]
-    public void SideMenu_in_a_Container_offsets_it_and_is_closed_at_phone_width()
+    public void SideMenu_in_a_Container_is_closed_at_phone_width_and_offsets_it_by_what_it_shows()
     {
         JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(500);
         RenderFragment menu = b =>
@@ -122,9 +122,12 @@ public class SlidingPanelTests : MuiTestContext
 
         var cut = Render<Container>(p => p.Add(x => x.ChildContent, menu));
 
-        cut.WaitForAssertion(() => Assert.Contains("padding-inline-start: 200px;", cut.Find(".wf-mui-layout-container").GetAttribute("style")));
+        cut.WaitForAssertion(() => Assert.Contains("padding-inline-start: 48px;", cut.Find(".wf-mui-layout-container").GetAttribute("style")));
         Assert.Contains("wf-mui-side-menu-closed", cut.Find(".wf-mui-side-menu").ClassName);
         Assert.Contains("wf-mui-layout-container-lg", cut.Find(".wf-mui-layout-container").ClassName);
+
+        cut.Find(".wf-mui-side-menu-toggler button").Click();
+        cut.WaitForAssertion(() => Assert.Contains("padding-inline-start: 200px;", cut.Find(".wf-mui-layout-container").GetAttribute("style")));
     }
 
     [Fact]
