@@ -216,9 +216,10 @@ public class DatePicker : MuiInputBase<DateOnly?>
 
     /// <summary>
     /// Does nothing until all three parts have a value, whether pending or taken from Value, the
-    /// year has four digits and neither day nor month is a lone "0", which is never a date. A day past the month's last day is first clamped to it, as a
-    /// typed day is, so a month or year change keeps the date. The parts are joined as
-    /// year-month-day and parsed with the current culture. A combination that parses and lies
+    /// year has four digits and neither day nor month is a lone "0", which is never a date. A day
+    /// past the month's last day is first clamped to it, as a typed day is, so a month or year
+    /// change keeps the date. The parts are joined as year-month-day and parsed with the current
+    /// culture. A combination that parses and lies
     /// within MinDate and MaxDate becomes the selection; one outside them is refused, and the
     /// fields keep what was typed.
     /// </summary>
