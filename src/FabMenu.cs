@@ -123,10 +123,11 @@ public class FabMenu : MuiComponentsBase, IAsyncDisposable
                 nameof(Items));
         }
 
-        // Reallocating drops captured references; they are captured again when the menu renders.
+        // Resized in place: a button that stays rendered is not captured again, so its reference
+        // must be kept; a new button is captured when the menu renders.
         if (_buttons.Length != Items.Count)
         {
-            _buttons = new ElementReference[Items.Count];
+            Array.Resize(ref _buttons, Items.Count);
         }
         // Keeps the active item on an enabled entry, falling back to the first enabled one; for
         // example, items [disabled, enabled, enabled] give 1.

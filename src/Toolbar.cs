@@ -56,10 +56,11 @@ public class Toolbar : MuiComponentsBase, IAsyncDisposable
         }
 
         // The reference array is sized to Items before render, because the capture callback writes
-        // to _buttons[itemIndex].
+        // to _buttons[itemIndex]. It is resized in place, since a button that stays rendered is not
+        // captured again.
         if (_buttons.Length != Items.Count)
         {
-            _buttons = new ElementReference[Items.Count];
+            Array.Resize(ref _buttons, Items.Count);
         }
 
         // The active index is picked again when it is out of range or points at a disabled item;

@@ -132,6 +132,23 @@ public class ActionTests : MuiTestContext
     }
 
     [Fact]
+    public void FabMenu_and_Toolbar_move_focus_to_a_kept_button_after_an_action_is_added()
+    {
+        var ran = new List<string>();
+        var fab = Render<FabMenu>(p => p.Add(x => x.Open, true).Add(x => x.Items, Actions(ran)));
+        var toolbar = Render<Toolbar>(p => p.Add(x => x.RightToLeft, false).Add(x => x.Items, Actions(ran)));
+        ExpressiveAction[] more = [.. Actions(ran), new("Undo")];
+        fab.Render(p => p.Add(x => x.Items, more));
+        toolbar.Render(p => p.Add(x => x.Items, more));
+        var focusCalls = JSInterop.Invocations.Count(x => x.Identifier == "Blazor._internal.domWrapper.focus");
+
+        fab.FindAll("[role=menuitem]")[0].KeyDown(new KeyboardEventArgs { Key = "ArrowDown" });
+        toolbar.FindAll("button")[0].KeyDown(new KeyboardEventArgs { Key = "ArrowRight" });
+
+        Assert.Equal(focusCalls + 2, JSInterop.Invocations.Count(x => x.Identifier == "Blazor._internal.domWrapper.focus"));
+    }
+
+    [Fact]
     public async Task SegmentedButtonGroup_selects_one_or_many_and_attaches_its_keyboard_module()
     {
         var module = JSInterop.SetupModule(SegmentModule);
