@@ -20,9 +20,10 @@ public static class Keys
     public const string Enter = "Enter";
 
     /// <summary>
-    ///     Represents the Space bar key on the keyboard, often used for toggling actions.
+    ///     Represents the Space bar key on the keyboard, often used for toggling actions. Its key name
+    ///     is a single space character; "Space" is only its code.
     /// </summary>
-    public const string Space = "Space";
+    public const string Space = " ";
 
     /// <summary>
     ///     Represents the Escape key on the keyboard, used for canceling or closing actions.

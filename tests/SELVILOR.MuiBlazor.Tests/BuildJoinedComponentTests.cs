@@ -31,7 +31,7 @@ public class BuildJoinedComponentTests : MuiTestContext
         Assert.Equal("b", selected);
         Assert.Equal("true", cut.FindAll("input")[1].GetAttribute("aria-checked"));
 
-        cut.FindAll("label")[0].KeyDown(new KeyboardEventArgs { Key = " " });
+        cut.FindAll("label")[0].KeyDown(new KeyboardEventArgs { Key = Keys.Space });
         Assert.Equal("a", selected);
 
         cut.Render(p => p.Add(x => x.ReadOnly, true));
