@@ -105,10 +105,10 @@ namespace SELVILOR.MuiBlazor
             }
             else
             {
-                // Both sides are reduced to base-relative paths so that absolute and relative Href
-                // values compare the same way.
-                var current = NavigationManager.ToBaseRelativePath(NavigationManager.Uri);
-                var target = NavigationManager.ToBaseRelativePath(NavigationManager.ToAbsoluteUri(Href).ToString());
+                // Both sides are reduced to base-relative paths without query or fragment, so that
+                // absolute and relative Href values compare the same way and "docs?page=2" is "docs".
+                var current = NavigationManager.ToBaseRelativePath(NavigationManager.Uri).Split('?', '#')[0];
+                var target = NavigationManager.ToBaseRelativePath(NavigationManager.ToAbsoluteUri(Href).ToString()).Split('?', '#')[0];
 
                 // With All the paths must match exactly, ignoring case. Otherwise the target must
                 // be a whole-segment prefix: "docs" matches "docs" and "docs/api" but not
@@ -171,6 +171,13 @@ namespace SELVILOR.MuiBlazor
 
         private async Task OnLinkClick()
         {
+            // A disabled link does nothing, as a disabled button does; the render also keeps it
+            // from navigating.
+            if (Disabled)
+            {
+                return;
+            }
+
             // Following a link inside a dropdown closes the dropdown it sits in, so the menu does
             // not stay open after navigation.
             ParentItem?.Collapse();
@@ -286,6 +293,7 @@ namespace SELVILOR.MuiBlazor
                 __builder.AddComponentParameter(14, "tabindex", Disabled ? (object)(-1) : null);
                 __builder.AddComponentParameter(15, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, OnKeyDown));
                 __builder.AddComponentParameter(16, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnLinkClick));
+                __builder.AddEventPreventDefaultAttribute(58, "onclick", Disabled);
                 __builder.AddAttribute(17, "ChildContent", (RenderFragment)(__builder2 =>
                 {
                     if (Icon is not null)

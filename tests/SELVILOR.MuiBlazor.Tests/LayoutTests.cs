@@ -83,6 +83,35 @@ public class LayoutTests : MuiTestContext
     }
 
     [Fact]
+    public void A_Navbar_link_stays_active_with_a_query_and_a_disabled_link_does_nothing()
+    {
+        var clicks = 0;
+        RenderFragment children = b =>
+        {
+            b.OpenComponent<NavbarItem>(0);
+            b.AddComponentParameter(1, "Text", "Shoes");
+            b.AddComponentParameter(2, "Href", "products/shoes");
+            b.CloseComponent();
+            b.OpenComponent<NavbarItem>(3);
+            b.AddComponentParameter(4, "Text", "Old");
+            b.AddComponentParameter(5, "Href", "products/old");
+            b.AddComponentParameter(6, "Disabled", true);
+            b.AddComponentParameter(7, "OnClick", EventCallback.Factory.Create(this, () => clicks++));
+            b.CloseComponent();
+        };
+        var cut = Render<NavbarItem>(p => p.Add(x => x.Text, "Products").Add(x => x.ChildItems, children));
+
+        cut.InvokeAsync(() => Services.GetRequiredService<NavigationManager>().NavigateTo("products/shoes?color=red#sizes"));
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".wf-mui-navbar-item-active").Count));
+
+        cut.Find("button").Click();
+        Assert.True(cut.Find("a[href='products/old']").HasAttribute("blazor:onclick:preventDefault"));
+        cut.Find("a[href='products/old']").Click();
+        Assert.Equal(0, clicks);
+        Assert.Contains("wf-mui-navbar-dropdown-visible", cut.Find(".wf-mui-navbar-dropdown").ClassName);
+    }
+
+    [Fact]
     public void Enter_on_a_Navbar_button_item_runs_OnClick_once()
     {
         var clicks = 0;
