@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace SELVILOR.MuiBlazor;
 
-public class MenuItem : MuiComponentsBase
+public class MenuItem : MuiComponentsBase, IDisposable
 {
     bool _active;
 
@@ -49,9 +49,13 @@ public class MenuItem : MuiComponentsBase
         }
         
         // Subscribing only on the first render attaches the handler once per instance, however
-        // often the item re-renders.
+        // often the item re-renders; Dispose detaches it. The location it first renders on counts
+        // too.
         NavManager.LocationChanged += NavManagerOnLocationChanged;
+        NavManagerOnLocationChanged(this, new LocationChangedEventArgs(NavManager.Uri, false));
     }
+
+    public void Dispose() => NavManager.LocationChanged -= NavManagerOnLocationChanged;
     
     private void NavManagerOnLocationChanged(object? sender, LocationChangedEventArgs e)
     {
@@ -60,6 +64,8 @@ public class MenuItem : MuiComponentsBase
         // "orders", so the item is active.
         _active = Href != null && 
                   e.Location.Replace(NavManager.BaseUri, string.Empty).Contains(Href, StringComparison.OrdinalIgnoreCase);
+        // Nothing else re-renders the item when the location changes.
+        InvokeAsync(StateHasChanged);
     }
     
     async Task Click(MouseEventArgs args)
