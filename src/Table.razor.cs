@@ -78,17 +78,16 @@ namespace SELVILOR.MuiBlazor
         [Parameter]
         public int Elevation { get; set; } = 1;
 
-        private void FireRowClick(T? rowItem)
+        private Task FireRowClick(T? rowItem)
         {
-            // The invocation is not awaited, so exceptions and completion of the handler are not
-            // observed here.
-            OnRowClick.InvokeAsync(new TableRowClickArgs<T>(rowItem));
+            // The handler's task is handed back to the event, so a failing handler is reported.
+            return OnRowClick.InvokeAsync(new TableRowClickArgs<T>(rowItem));
         }
 
         private async Task HandleRowKeyDown(T? rowItem, KeyboardEventArgs args)
         {
             if (args.Key is "Enter" or " ")
-                FireRowClick(rowItem);
+                await FireRowClick(rowItem);
         }
 
         /// <summary>

@@ -35,6 +35,23 @@ public class TableTests : MuiTestContext
     }
 
     [Fact]
+    public async Task A_row_click_handler_that_fails_later_is_reported()
+    {
+        var cut = Render<Table<Person>>(p => p
+            .Add(x => x.Value, new TableData<Person> { Items = People })
+            .Add(x => x.OnRowClick, async args =>
+            {
+                await Task.Yield();
+                throw new InvalidOperationException(args.RowItem!.Name);
+            }));
+
+        cut.FindAll("tbody tr")[0].Click();
+        Assert.Equal("Ann", (await Renderer.UnhandledException.WaitAsync(TimeSpan.FromSeconds(5))).Message);
+        cut.FindAll("tbody tr")[1].KeyDown(new KeyboardEventArgs { Key = "Enter" });
+        Assert.Equal("Bob", (await Renderer.UnhandledException.WaitAsync(TimeSpan.FromSeconds(5))).Message);
+    }
+
+    [Fact]
     public void A_ThCol_with_OrderBy_flips_the_order_and_the_rows_follow_but_one_without_does_nothing()
     {
         var filter = new PersonFilter();
