@@ -133,38 +133,46 @@ public class MuiInputBase<T> : MuiComponentsBase, IDisposable
 
     /// <summary>
     /// Convert uses the current culture. Null text gives 0 or DateTime.MinValue, and that also
-    /// holds for nullable T. Unparsable text throws FormatException.
+    /// holds for nullable T. Text that does not convert, such as an emptied or half-typed number,
+    /// leaves Value as it was, so an input event cannot break the field.
     /// </summary>
     protected void ConvertValue()
     {
-        if (typeof(T) == typeof(int) || typeof(T) == typeof(int?))
+        try
         {
-            var intValue = Convert.ToInt32(StringValue);
-            Value = intValue.As<T>();
+            if (typeof(T) == typeof(int) || typeof(T) == typeof(int?))
+            {
+                var intValue = Convert.ToInt32(StringValue);
+                Value = intValue.As<T>();
+            }
+            else if (typeof(T) == typeof(decimal) || typeof(T) == typeof(decimal?))
+            {
+                var decimalValue = Convert.ToDecimal(StringValue);
+                Value = decimalValue.As<T>();
+            }
+            else if (typeof(T) == typeof(double) || typeof(T) == typeof(double?))
+            {
+                var doubleValue = Convert.ToDouble(StringValue);
+                Value = doubleValue.As<T>();
+            }
+            else if (typeof(T) == typeof(DateTime) || typeof(T) == typeof(DateTime?))
+            {
+                var dateTimeValue = Convert.ToDateTime(StringValue);
+                Value = dateTimeValue.As<T>();
+            }
+            else if (typeof(T) == typeof(DateOnly) || typeof(T) == typeof(DateOnly?))
+            {
+                var dateTimeValue = DateOnly.FromDateTime(Convert.ToDateTime(StringValue));
+                Value = dateTimeValue.As<T>();
+            }
+            else
+            {
+                Value = StringValue.As<T>();
+            }
         }
-        else if (typeof(T) == typeof(decimal) || typeof(T) == typeof(decimal?))
+        catch (Exception e) when (e is FormatException or OverflowException)
         {
-            var decimalValue = Convert.ToDecimal(StringValue);
-            Value = decimalValue.As<T>();
-        }
-        else if (typeof(T) == typeof(double) || typeof(T) == typeof(double?))
-        {
-            var doubleValue = Convert.ToDouble(StringValue);
-            Value = doubleValue.As<T>();
-        }
-        else if (typeof(T) == typeof(DateTime) || typeof(T) == typeof(DateTime?))
-        {
-            var dateTimeValue = Convert.ToDateTime(StringValue);
-            Value = dateTimeValue.As<T>();
-        }
-        else if (typeof(T) == typeof(DateOnly) || typeof(T) == typeof(DateOnly?))
-        {
-            var dateTimeValue = DateOnly.FromDateTime(Convert.ToDateTime(StringValue));
-            Value = dateTimeValue.As<T>();
-        }
-        else
-        {
-            Value = StringValue.As<T>();
+            // Value keeps the last text that converted.
         }
     }
 
