@@ -22,7 +22,6 @@ public class Select<T> : MuiInputBase<T>
     }
 
     private readonly string _listboxId = $"wf-mui-select-listbox-{Guid.NewGuid()}";
-    private bool _preventKeyFlag;
     private bool _isFocused;
     private int? _selectedIndex;
     private ElementReference _searchField;
@@ -272,20 +271,6 @@ public class Select<T> : MuiInputBase<T>
         await CloseDropDownAsync();
     }
 
-    /// <summary>
-    /// Enter and Escape turn this on; it reaches the input's keydown attribute only on the next
-    /// render, so it applies to the following keypress.
-    /// </summary>
-    private void SetPreventKeyFlag(KeyboardEventArgs args)
-    {
-        _preventKeyFlag = args.Key switch
-        {
-            "Enter" => true,
-            "Escape" => true,
-            _ => false
-        };
-    }
-
     private void HandleOnClickAsync()
     {
         if (Disabled)
@@ -312,8 +297,6 @@ public class Select<T> : MuiInputBase<T>
         {
             return;
         }
-        SetPreventKeyFlag(args);
-
         switch (args.Key)
         {
             case "Tab":
@@ -342,8 +325,6 @@ public class Select<T> : MuiInputBase<T>
         {
             return;
         }
-        SetPreventKeyFlag(args);
-
         var selectedIdx = GetSelectedIndex();
 
         // An arrow key on a closed list opens it, so a highlight is always shown before Tab or
@@ -424,7 +405,10 @@ public class Select<T> : MuiInputBase<T>
         builder.AddAttribute(11, "placeholder", VisiblePlaceholder);
         builder.AddAttribute(12, "onfocus", EventCallback.Factory.Create<FocusEventArgs>(this, HandleInputFocus));
         builder.AddAttribute(13, "onblur", EventCallback.Factory.Create<FocusEventArgs>(this, HandleInputBlur));
-        builder.AddEventPreventDefaultAttribute(14, "onkeydown", _preventKeyFlag);
+        // Enter's default, the form's implicit submit, comes from its keypress; Tab and Escape fire
+        // none, and the read-only field takes no typed keys, so this fixed flag stops Enter and
+        // holds back no other key. A flag set by a key would reach the browser a render late.
+        builder.AddEventPreventDefaultAttribute(14, "onkeypress", true);
         builder.AddAttribute(15, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, HandleKeyUpAsync));
         builder.AddAttribute(16, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, HandleKeyDownAsync));
         builder.AddAttribute(17, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleOnClickAsync));

@@ -45,6 +45,9 @@ public class SelectTests : MuiTestContext
 
         Assert.Equal(2, value);
         Assert.Empty(cut.FindAll("[role=listbox]"));
+        // Enter's keypress is kept from submitting a form; no later key, such as Tab, is held.
+        Assert.True(cut.Find("input").HasAttribute("blazor:onkeypress:preventDefault"));
+        Assert.False(cut.Find("input").HasAttribute("blazor:onkeydown:preventDefault"));
     }
 
     [Fact]
