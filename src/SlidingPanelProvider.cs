@@ -55,6 +55,12 @@ public partial class SlidingPanelProvider : MuiComponentsBase, IDisposable
         }
         
         var browserViewPortWidth = await WindowResizeService.GetCurrentWindowWidth();
+        // The last panel can close while the width is read, and then there is nothing to size.
+        if (Options == null)
+        {
+            return;
+        }
+
         _panelWidth = Options.GetOption(browserViewPortWidth);
         await InvokeAsync(StateHasChanged);
     }

@@ -101,6 +101,46 @@ public class SlidingPanelTests : MuiTestContext
         provider.WaitForAssertion(() => Assert.Contains("width: 100%;", provider.Find(".wf-mui-drawer").GetAttribute("style")));
     }
 
+    /// <summary>
+    /// Runs posted work at once and keeps what it throws, as a circuit does with the exception of an
+    /// async void handler that was started on it.
+    /// </summary>
+    private sealed class CatchingContext : SynchronizationContext
+    {
+        public Exception? Error { get; private set; }
+
+        public override void Post(SendOrPostCallback d, object? state)
+        {
+            try
+            {
+                d(state);
+            }
+            catch (Exception e)
+            {
+                Error = e;
+            }
+        }
+    }
+
+    [Fact]
+    public async Task A_width_that_arrives_after_the_last_panel_closed_is_dropped()
+    {
+        var provider = OpenPanel();
+        var width = JSInterop.Setup<int>("getCurrentWindowWidth");
+        var resize = (WindowResizeService)Services.GetRequiredService<IWindowResizeService>();
+        var context = new CatchingContext();
+        var previous = SynchronizationContext.Current;
+
+        SynchronizationContext.SetSynchronizationContext(context);
+        resize.ViewPortWidthChanged(700);
+        SynchronizationContext.SetSynchronizationContext(previous);
+        await provider.InvokeAsync(Panels.PerformClose);
+        width.SetResult(700);
+
+        Assert.Null(context.Error);
+        Assert.DoesNotContain("panel body", provider.Markup);
+    }
+
     [Fact]
     public void SideMenu_keeps_its_width_variable_beside_an_apps_Style()
     {
