@@ -44,8 +44,16 @@ public class AppBar : MuiComponentsBase, IAsyncDisposable
         {
             return;
         }
+        // The watcher goes before the handle it calls back through; a lost circuit has taken the
+        // page's watcher with it.
+        try
+        {
+            await JsRuntime!.InvokeVoidAsync("disposeScrollWatcher");
+        }
+        catch (JSDisconnectedException)
+        {
+        }
         _lazyRef.Value.Dispose();
-        await JsRuntime!.InvokeVoidAsync("disposeScrollWatcher");
     }
 
     string ClassName =>

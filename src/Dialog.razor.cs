@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.JSInterop;
 using System;
 using System.Threading.Tasks;
 
@@ -79,11 +80,18 @@ public class Dialog : MuiComponentsBase, IAsyncDisposable
     }
 
     /// <summary>
-    /// Releases the trap for this dialog id so focus handling does not outlive the component.
+    /// Releases the trap for this dialog id so focus handling does not outlive the component. A
+    /// lost circuit has taken the page's trap with it.
     /// </summary>
     public async ValueTask DisposeAsync()
     {
-        await FocusTrapService.DisposeAsync(_dialogId);
+        try
+        {
+            await FocusTrapService.DisposeAsync(_dialogId);
+        }
+        catch (JSDisconnectedException)
+        {
+        }
     }
 
 

@@ -24,10 +24,21 @@ public class ThemeManager : MuiComponentsBase, IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
-        // Forces creation if the component never rendered, then releases the handle JS would call
-        // back through.
-        LazyRef.Value.Dispose();  // Дополнительно освободить .NET объект
-        await JsRuntime.InvokeVoidAsync("disposeWatcher");
+        // Only a manager that rendered interactively registered the watcher and holds the handle.
+        // The watcher goes first, then the handle it calls back through; a lost circuit has taken
+        // the page's watcher with it.
+        if (lazyRef is not null)
+        {
+            try
+            {
+                await JsRuntime.InvokeVoidAsync("disposeWatcher");
+            }
+            catch (JSDisconnectedException)
+            {
+            }
+
+            LazyRef.Value.Dispose();  // Дополнительно освободить .NET объект
+        }
 
         GC.SuppressFinalize(this);
     }

@@ -2,6 +2,7 @@ using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
 using Xunit;
 
 namespace SELVILOR.MuiBlazor.Tests;
@@ -15,10 +16,16 @@ public class LayoutTests : MuiTestContext
         Render<AppBar>(p => p.Add(x => x.Bottom, true));
 
         Assert.Equal("appBar-top", top.Find("header").Id);
-        JSInterop.VerifyInvoke("registerScrollWatcher", 1);
+        var handle = (DotNetObjectReference<AppBar>)JSInterop.VerifyInvoke("registerScrollWatcher", 1)[0].Arguments[0]!;
+        var removal = JSInterop.SetupVoid("disposeScrollWatcher");
 
-        await DisposeComponentsAsync();
+        // The watcher goes before its handle, and a lost circuit does not stop the release.
+        var disposal = DisposeComponentsAsync();
+        Assert.NotNull(handle.Value);
+        removal.SetException(new JSDisconnectedException("The circuit is gone."));
+        await disposal;
         JSInterop.VerifyInvoke("disposeScrollWatcher", 1);
+        Assert.Throws<ObjectDisposedException>(() => handle.Value);
     }
 
     [Fact]

@@ -51,6 +51,14 @@ public class ServiceTests : MuiTestContext
         Assert.Null(await dialog.Result);
         provider.WaitForAssertion(() => Assert.Empty(provider.FindAll("[role=dialog]")));
         Assert.Equal([surfaceId], JSInterop.VerifyInvoke("disposeFocusTrap").Arguments);
+
+        // A dialog still open when the circuit is lost goes without an error.
+        await Dialogs.ShowMessageBox("Title", "Message");
+        provider.WaitForAssertion(() => Assert.NotEmpty(provider.FindAll("[role=dialog]")));
+        var removal = JSInterop.SetupVoid("disposeFocusTrap", _ => true);
+        var disposal = provider.FindComponent<Dialog>().Instance.DisposeAsync();
+        removal.SetException(new JSDisconnectedException("The circuit is gone."));
+        await disposal;
     }
 
     [Fact]

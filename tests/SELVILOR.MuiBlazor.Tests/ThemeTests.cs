@@ -1,6 +1,7 @@
 using Bunit;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
 using Xunit;
 
 namespace SELVILOR.MuiBlazor.Tests;
@@ -49,6 +50,22 @@ public class ThemeTests() : MuiTestContext(new MuiTheme { Dark = new DarkMode { 
         head.WaitForAssertion(() => Assert.Contains(DarkPrimary, head.Markup));
         Assert.True(changed);
         Assert.True(Services.GetRequiredService<MuiTheme>().IsDarkMode);
+    }
+
+    [Fact]
+    public async Task ThemeManager_removes_the_watcher_before_its_handle_and_outlives_a_lost_circuit()
+    {
+        var manager = Render<ThemeManager>().Instance;
+        var handle = (DotNetObjectReference<ThemeManager>)JSInterop.VerifyInvoke("registerWatcher").Arguments[0]!;
+        var removal = JSInterop.SetupVoid("disposeWatcher");
+
+        var disposal = DisposeComponentsAsync();
+        Assert.Same(manager, handle.Value);
+        removal.SetException(new JSDisconnectedException("The circuit is gone."));
+        await disposal;
+
+        Assert.Throws<ObjectDisposedException>(() => handle.Value);
+        Assert.False(Renderer.UnhandledException.IsCompleted);
     }
 
     [Fact]
