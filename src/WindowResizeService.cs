@@ -6,6 +6,7 @@ public class WindowResizeService : IWindowResizeService
 {
     private IJSRuntime _jsRuntime;
     private int _listenerCount;
+    private DotNetObjectReference<WindowResizeService>? _selfReference;
     public event EventHandler<int> OnWindowWidthChange;
 
     public WindowResizeService(IJSRuntime jsRuntime)
@@ -17,8 +18,9 @@ public class WindowResizeService : IWindowResizeService
     public async Task AddResizeListener()
     {
         _listenerCount++;
-        // Passes a reference to this instance so script can call ViewPortWidthChanged back.
-        await _jsRuntime.InvokeVoidAsync("addResizeListener", DotNetObjectReference.Create(this));
+        // Passes a reference to this instance so script can call ViewPortWidthChanged back; one
+        // reference serves every add, and the last remove releases it.
+        await _jsRuntime.InvokeVoidAsync("addResizeListener", _selfReference ??= DotNetObjectReference.Create(this));
     }
 
     /// <inheritdoc />
@@ -38,6 +40,8 @@ public class WindowResizeService : IWindowResizeService
         }
         _listenerCount = 0;
         await _jsRuntime.InvokeVoidAsync("removeResizeListener");
+        _selfReference?.Dispose();
+        _selfReference = null;
     }
 
 
