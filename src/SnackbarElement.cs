@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace SELVILOR.MuiBlazor;
 
-public class SnackbarElement : MuiComponentsBase
+public class SnackbarElement : MuiComponentsBase, IDisposable
 {
     [Parameter, EditorRequired]
     public required Snackbar Snackbar { get; set; }
@@ -61,6 +61,11 @@ public class SnackbarElement : MuiComponentsBase
         await InvokeAsync(StateHasChanged);
     }
     
+    /// <summary>
+    /// A snackbar closed or removed before its timeout stops its timer with it.
+    /// </summary>
+    public void Dispose() => _timer.Dispose();
+
     /// <summary>
     /// This is async void because it is an event handler. Elapsed fires on a thread-pool thread, so
     /// the close is marshalled through InvokeAsync.
