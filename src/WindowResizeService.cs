@@ -39,7 +39,15 @@ public class WindowResizeService : IWindowResizeService
             return;
         }
         _listenerCount = 0;
-        await _jsRuntime.InvokeVoidAsync("removeResizeListener");
+        try
+        {
+            await _jsRuntime.InvokeVoidAsync("removeResizeListener");
+        }
+        catch (JSDisconnectedException)
+        {
+            // Components remove it as they are disposed, also after the circuit is lost; the page
+            // has taken its listener with it then.
+        }
         _selfReference?.Dispose();
         _selfReference = null;
     }

@@ -85,7 +85,7 @@ public class ServiceTests : MuiTestContext
     }
 
     [Fact]
-    public void WindowResizeService_adds_and_removes_the_listener_reads_the_width_and_raises_changes()
+    public async Task WindowResizeService_adds_and_removes_the_listener_reads_the_width_and_raises_changes()
     {
         JSInterop.Setup<int>("getCurrentWindowWidth").SetResult(1024);
         var service = Services.GetRequiredService<IWindowResizeService>();
@@ -105,6 +105,13 @@ public class ServiceTests : MuiTestContext
         Assert.IsType<DotNetObjectReference<WindowResizeService>>(reference);
         Assert.Equal([480], widths);
         JSInterop.VerifyInvoke("removeResizeListener");
+
+        // The last removal after the circuit is lost ends quietly.
+        await service.AddResizeListener();
+        var removal = JSInterop.SetupVoid("removeResizeListener");
+        var removing = service.RemoveResizeListener();
+        removal.SetException(new JSDisconnectedException("The circuit is gone."));
+        await removing;
     }
 
     [Fact]
