@@ -6,9 +6,9 @@ using Xunit;
 namespace SELVILOR.MuiBlazor.Tests;
 
 /// <summary>
-/// The components whose .razor and .cs parts only join once they agree on a base class.
+/// The components written as .razor markup with a code-behind part.
 /// </summary>
-public class BuildJoinedComponentTests : MuiTestContext
+public class RazorComponentTests : MuiTestContext
 {
     [Fact]
     public void RadioGroup_selects_by_click_and_by_key_and_ignores_a_read_only_group()

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace SELVILOR.MuiBlazor;
 
 /// <summary>
-/// Adds nothing beyond the part in MuiComponentsBase.cs.
+/// Makes the class abstract and keeps two analyzer rules quiet for every component.
 /// </summary>
 [SuppressMessage("ReSharper", "RedundantTypeArgumentsOfMethod")]
 [SuppressMessage("Roslynator", "RCS1018:Dont add default access modifier")]
