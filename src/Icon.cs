@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using SELVILOR.MuiBlazor;
 
 namespace SELVILOR.MuiBlazor;
 // https://m3.material.io/styles/icons/applying-icons

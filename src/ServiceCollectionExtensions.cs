@@ -1,8 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
-using SELVILOR.MuiBlazor;
-
 namespace SELVILOR.MuiBlazor;
 
 public static class ServiceCollectionExtensions

@@ -1,5 +1,3 @@
-using System.Linq.Expressions;
-
 namespace SELVILOR.MuiBlazor;
 
 public sealed record TableData<T>()
