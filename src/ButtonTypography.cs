@@ -5,5 +5,5 @@ namespace SELVILOR.MuiBlazor;
 /// </summary>
 public record ButtonTypography : TypographyBase
 {
-    public string Transform { get; init; } = new string("uppercase");
+    public string Transform { get; init; } = "uppercase";
 }

@@ -19,12 +19,12 @@ public class Chip : MuiComponentsBase
     
     private string ClassName {
         get {
-            var classBuilder = ClassBuilder.Create("wf-mui-chip")
+            return ClassBuilder.Create("wf-mui-chip")
                 .AddClass("wf-mui-chip-" + Color.Value)
                 .AddClass("wf-mui-chip-" + (Variant?.Value ?? Variants.Filled.Value))
                 .AddClass("wf-mui-chip-" + Size.Value)
-                .AddClass(Class, !string.IsNullOrWhiteSpace(Class));
-            return classBuilder.Build();
+                .AddClass(Class, !string.IsNullOrWhiteSpace(Class))
+                .Build();
         }
     }
 

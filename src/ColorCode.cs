@@ -62,10 +62,10 @@ public readonly record struct ColorCode
     /// A byte cast keeps only the low eight bits, so 256 cast directly would become 0.
     /// </summary>
     public ColorCode(int red, int green, int blue, int alpha) : this(
-        (byte)red.EnsureRange(255),
-        (byte)green.EnsureRange(255),
-        (byte)blue.EnsureRange(255),
-        (byte)alpha.EnsureRange(255))
+        red.EnsureRangeToByte(),
+        green.EnsureRangeToByte(),
+        blue.EnsureRangeToByte(),
+        alpha.EnsureRangeToByte())
     { }
 
     /// <summary>

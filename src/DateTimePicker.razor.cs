@@ -55,17 +55,16 @@ namespace SELVILOR.MuiBlazor
         protected override void OnParametersSet()
         {
             base.OnParametersSet();
-            DateTimeOffset? value = Value;
             // The parts are re-split only when the incoming Value differs from the last one seen.
             // A parent re-render with the same value then keeps a lone date or time the user
             // picked before pairing it.
-            if (_parameterValueInitialized && value == _lastParameterValue)
+            if (_parameterValueInitialized && Value == _lastParameterValue)
             {
                 return;
             }
 
             _parameterValueInitialized = true;
-            _lastParameterValue = value;
+            _lastParameterValue = Value;
             
             // This takes the offset's own clock time, with no conversion to local time or UTC. For
             // example, 14:30 at +02:00 gives a time part of 14:30.

@@ -61,15 +61,13 @@ public partial class DateTimePickerV2 : MuiInputBase<DateTimeOffset?>
         _lastParameterValue = Value;
         // Splitting uses the offset's own clock time, so the picker shows the wall time stored in
         // the value, whatever its offset.
-        DateOnly? newDateValue = Value.HasValue
+        _dateValue = Value.HasValue
             ? DateOnly.FromDateTime(Value.Value.DateTime)
             : null;
-        _dateValue = newDateValue;
 
-        TimeOnly? newTimeValue = Value.HasValue
+        _timeValue = Value.HasValue
             ? TimeOnly.FromDateTime(Value.Value.DateTime)
             : null;
-        _timeValue = newTimeValue;
     }
 
     private string ClassName => PickerClassName("wf-mui-datetimepicker");

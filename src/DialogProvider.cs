@@ -13,9 +13,9 @@ public class DialogProvider : MuiComponentsBase, IDisposable
 
     private string ClassName {
         get {
-            var classBuilder = ClassBuilder.Create("wf-mui-dialog-container")
-                .AddClass(Class, !string.IsNullOrEmpty(Class));
-            return classBuilder.Build();
+            return ClassBuilder.Create("wf-mui-dialog-container")
+                .AddClass(Class, !string.IsNullOrEmpty(Class))
+                .Build();
         }
     }
     

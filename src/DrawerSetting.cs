@@ -6,7 +6,7 @@ namespace SELVILOR.MuiBlazor;
 /// </summary>
 public sealed record DrawerSetting
 {
-    public string Width { get; init; } = new("250px");
-    public string WidthEnd { get; init; } = new("250px");
-    public string WidthStart { get; init; } = new("250px");
+    public string Width { get; init; } = "250px";
+    public string WidthEnd { get; init; } = "250px";
+    public string WidthStart { get; init; } = "250px";
 }

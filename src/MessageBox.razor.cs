@@ -40,7 +40,7 @@ public class MessageBox : MuiComponentsBase
     /// </summary>
     public static RenderFragment CreateMessageBox(string title, string message, string okButtonText, string cancelButtonText)
     {
-        RenderFragment fragment = delegate (RenderTreeBuilder builder)
+        return builder =>
         {
             builder.OpenComponent(0, typeof(MessageBox));
             builder.AddAttribute(1, "Title", title);
@@ -49,7 +49,6 @@ public class MessageBox : MuiComponentsBase
             builder.AddAttribute(4, "CancelButton", cancelButtonText);
             builder.CloseComponent();
         };
-        return fragment;
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder __builder)

@@ -142,28 +142,23 @@ public class MuiInputBase<T> : MuiComponentsBase, IDisposable
         {
             if (typeof(T) == typeof(int) || typeof(T) == typeof(int?))
             {
-                var intValue = Convert.ToInt32(StringValue);
-                Value = intValue.As<T>();
+                Value = Convert.ToInt32(StringValue).As<T>();
             }
             else if (typeof(T) == typeof(decimal) || typeof(T) == typeof(decimal?))
             {
-                var decimalValue = Convert.ToDecimal(StringValue);
-                Value = decimalValue.As<T>();
+                Value = Convert.ToDecimal(StringValue).As<T>();
             }
             else if (typeof(T) == typeof(double) || typeof(T) == typeof(double?))
             {
-                var doubleValue = Convert.ToDouble(StringValue);
-                Value = doubleValue.As<T>();
+                Value = Convert.ToDouble(StringValue).As<T>();
             }
             else if (typeof(T) == typeof(DateTime) || typeof(T) == typeof(DateTime?))
             {
-                var dateTimeValue = Convert.ToDateTime(StringValue);
-                Value = dateTimeValue.As<T>();
+                Value = Convert.ToDateTime(StringValue).As<T>();
             }
             else if (typeof(T) == typeof(DateOnly) || typeof(T) == typeof(DateOnly?))
             {
-                var dateTimeValue = DateOnly.FromDateTime(Convert.ToDateTime(StringValue));
-                Value = dateTimeValue.As<T>();
+                Value = DateOnly.FromDateTime(Convert.ToDateTime(StringValue)).As<T>();
             }
             else
             {

@@ -14,9 +14,8 @@ public static class ObjectExtensions
     public static T? As<T>(this object self)
     {
         //The as keyword does not work with generic type parameter, as it cannot guarantee that the returned value is a type of T
-        if (self is T)
+        if (self is T t)
         {
-            T t = (T)self;
             return t;
         }
         else

@@ -92,8 +92,7 @@ namespace SELVILOR.MuiBlazor
             // count <= 4 test is already covered by this one.
             if (count <= 4 || count <= 2 * BoundaryCount + MiddleCount + 2)
             {
-                var allPages = Enumerable.Range(1, Count);
-                return allPages.ToArray();
+                return Enumerable.Range(1, Count).ToArray();
             }
 
             // Nine slots: two leading pages, one gap, three middle pages, one gap and two trailing

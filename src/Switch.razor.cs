@@ -9,7 +9,7 @@ namespace SELVILOR.MuiBlazor
     public class Switch : MuiInputBase<bool>
     {
         [Parameter]
-        public string Id { get; set; } = $"wf-mui-switch-{Guid.NewGuid().ToString()}";
+        public string Id { get; set; } = $"wf-mui-switch-{Guid.NewGuid()}";
 
         private string ClassName => ClassBuilder.Create("wf-mui-switch")
             .AddClass(Class, !string.IsNullOrWhiteSpace(Class))

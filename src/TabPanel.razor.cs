@@ -18,7 +18,7 @@ public partial class TabPanel : MuiComponentsBase, IDisposable
 
     [Parameter] public bool Disabled { get; set; }
 
-    internal bool IsDisabled => Disabled || _disabled is true;
+    internal bool IsDisabled => Disabled || _disabled;
 
     /// <summary>
     /// Tab and panel ids share one Guid so aria-controls and aria-labelledby point at each other.

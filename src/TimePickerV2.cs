@@ -22,7 +22,7 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
     [Parameter]
     public bool Clearable { get; set; }
     private string? Time { get; set; }
-    private new string? AMPM
+    private string? AMPM
     {
         get => _ampm;
         set
