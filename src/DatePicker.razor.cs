@@ -287,26 +287,26 @@ public class DatePicker : MuiInputBase<DateOnly?>
     /// </summary>
     private void OnKeyDownDay(KeyboardEventArgs e)
     {
-        if (!int.TryParse(Day, out var faux))
+        if (!int.TryParse(Day, out var day))
         {
-            faux = 0;
+            day = 0;
         }
 
         switch (e.Key)
         {
             case "ArrowUp":
-                faux++;
-                if (faux > MaxDay)
+                day++;
+                if (day > MaxDay)
                 {
-                    faux = MinValue;
+                    day = MinValue;
                 }
 
                 break;
             case "ArrowDown":
-                faux--;
-                if (faux < MinValue)
+                day--;
+                if (day < MinValue)
                 {
-                    faux = MaxDay;
+                    day = MaxDay;
                 }
 
                 break;
@@ -314,12 +314,12 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 return;
         }
 
-        if (faux < MinValue)
+        if (day < MinValue)
         {
-            faux = MinValue;
+            day = MinValue;
         }
 
-        Day = faux.ToString("00");
+        Day = day.ToString("00");
     }
 
     /// <summary>
@@ -356,26 +356,26 @@ public class DatePicker : MuiInputBase<DateOnly?>
     /// </summary>
     private void OnKeyDownMonth(KeyboardEventArgs e)
     {
-        if (!int.TryParse(Month, out var faux))
+        if (!int.TryParse(Month, out var month))
         {
-            faux = 0;
+            month = 0;
         }
 
         switch (e.Key)
         {
             case "ArrowUp":
-                faux++;
-                if (faux > MaxMonth)
+                month++;
+                if (month > MaxMonth)
                 {
-                    faux = MinValue;
+                    month = MinValue;
                 }
 
                 break;
             case "ArrowDown":
-                faux--;
-                if (faux < MinValue)
+                month--;
+                if (month < MinValue)
                 {
-                    faux = MaxMonth;
+                    month = MaxMonth;
                 }
 
                 break;
@@ -383,12 +383,12 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 return;
         }
 
-        if (faux < MinValue)
+        if (month < MinValue)
         {
-            faux = MinValue;
+            month = MinValue;
         }
 
-        Month = faux.ToString("00");
+        Month = month.ToString("00");
     }
 
     private void OnMonthInput(string? input)
@@ -421,26 +421,26 @@ public class DatePicker : MuiInputBase<DateOnly?>
     /// </summary>
     private void OnKeyDownYear(KeyboardEventArgs e)
     {
-        if (!int.TryParse(Year, out var faux))
+        if (!int.TryParse(Year, out var year))
         {
-            faux = DateTime.UtcNow.Year;
+            year = DateTime.UtcNow.Year;
         }
 
         switch (e.Key)
         {
             case "ArrowUp":
-                faux++;
-                if (faux > MaxYear)
+                year++;
+                if (year > MaxYear)
                 {
-                    faux = MinYear;
+                    year = MinYear;
                 }
 
                 break;
             case "ArrowDown":
-                faux--;
-                if (faux < MinYear)
+                year--;
+                if (year < MinYear)
                 {
-                    faux = MaxYear;
+                    year = MaxYear;
                 }
 
                 break;
@@ -448,7 +448,7 @@ public class DatePicker : MuiInputBase<DateOnly?>
                 return;
         }
 
-        Year = faux.ToString();
+        Year = year.ToString();
     }
 
     /// <summary>

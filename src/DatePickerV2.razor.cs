@@ -67,12 +67,12 @@ public partial class DatePickerV2 : MuiInputBase<DateOnly?>
     /// <summary>
     /// Gets the internal weekday column offset used to position the first day of the month.
     /// </summary>
-    private int K => (int)new DateTime(_currentMonth.Year, _currentMonth.Month, 1).DayOfWeek - FirstDayOfWeek;
+    private int WeekdayOffset => (int)new DateTime(_currentMonth.Year, _currentMonth.Month, 1).DayOfWeek - FirstDayOfWeek;
 
     /// <summary>
     /// Gets the number of empty leading cells before the first day of the month.
     /// </summary>
-    private int FirstDayInMonth => K < 0 ? K + 7 : K;
+    private int FirstDayInMonth => WeekdayOffset < 0 ? WeekdayOffset + 7 : WeekdayOffset;
 
     /// <inheritdoc />
     protected override void OnParametersSet()

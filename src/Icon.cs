@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace SELVILOR.MuiBlazor;
 // https://m3.material.io/styles/icons/applying-icons
-// material-symblos https://fonts.google.com/icons?icon.size=24&icon.color=%235f6368&icon.set=Material+Symbols
+// material-symbols https://fonts.google.com/icons?icon.size=24&icon.color=%235f6368&icon.set=Material+Symbols
 
 
 public class Icon : MuiComponentsBase

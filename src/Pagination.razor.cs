@@ -97,11 +97,11 @@ namespace SELVILOR.MuiBlazor
 
             // Nine slots: two leading pages, one gap, three middle pages, one gap and two trailing
             // pages.
-            var ret = new int[2 * BoundaryCount + MiddleCount + 2];
+            var pages = new int[2 * BoundaryCount + MiddleCount + 2];
             for (var i = 0; i < BoundaryCount; ++i)
             {
-                ret[i] = i + 1;
-                ret[(2 * BoundaryCount + MiddleCount + 2) - i - 1] = Count - i;
+                pages[i] = i + 1;
+                pages[(2 * BoundaryCount + MiddleCount + 2) - i - 1] = Count - i;
             }
 
             int startMiddle;
@@ -121,23 +121,23 @@ namespace SELVILOR.MuiBlazor
             }
 
             for (var i = 0; i < MiddleCount; ++i)
-                ret[BoundaryCount + 1 + i] = startMiddle + i;
+                pages[BoundaryCount + 1 + i] = startMiddle + i;
 
             // Insertion of placeholders (where number != current_index + 1)
-            ret[BoundaryCount] = BoundaryCount + MiddleCount -1 < Selected ? -1 : (BoundaryCount + 1);
+            pages[BoundaryCount] = BoundaryCount + MiddleCount -1 < Selected ? -1 : (BoundaryCount + 1);
             // The slot right of the middle is -1 while Selected is before Count - 3; otherwise it
             // shows Count - 2.
-            ret[2 * BoundaryCount + MiddleCount - 1] = Count - (BoundaryCount + 1) > Selected ? -1 : (Count - BoundaryCount);
+            pages[2 * BoundaryCount + MiddleCount - 1] = Count - (BoundaryCount + 1) > Selected ? -1 : (Count - BoundaryCount);
 
             // A single-page gap is filled with that page instead of an ellipsis, e.g. 2, -1, 4
             // becomes 2, 3, 4.
             for (var i = 0; i < 2 * BoundaryCount + MiddleCount; ++i)
             {
-                if (ret[i] + 2 == ret[i + 2])
-                    ret[i + 1] = ret[i] + 1;
+                if (pages[i] + 2 == pages[i + 2])
+                    pages[i + 1] = pages[i] + 1;
             }
 
-            return ret;
+            return pages;
         }
         
         /// <summary>

@@ -245,7 +245,7 @@ public class Select<T> : MuiInputBase<T>
             : null;
     }
 
-    private void ToggleDropDownAsync() => _showResult = !_showResult;
+    private void ToggleDropDown() => _showResult = !_showResult;
 
     private async Task OpenDropDownAsync()
     {
@@ -271,7 +271,7 @@ public class Select<T> : MuiInputBase<T>
         await CloseDropDownAsync();
     }
 
-    private void HandleOnClickAsync()
+    private void HandleOnClick()
     {
         if (Disabled)
         {
@@ -411,7 +411,7 @@ public class Select<T> : MuiInputBase<T>
         builder.AddEventPreventDefaultAttribute(14, "onkeypress", true);
         builder.AddAttribute(15, "onkeyup", EventCallback.Factory.Create<KeyboardEventArgs>(this, HandleKeyUpAsync));
         builder.AddAttribute(16, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, HandleKeyDownAsync));
-        builder.AddAttribute(17, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleOnClickAsync));
+        builder.AddAttribute(17, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleOnClick));
         builder.AddAttribute(18, "role", "combobox");
         builder.AddAttribute(19, "aria-expanded", _showResult.ToString().ToLowerInvariant());
         builder.AddAttribute(20, "aria-controls", _listboxId);

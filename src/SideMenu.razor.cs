@@ -42,13 +42,13 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
             return;
 
         await WindowResizeService.AddResizeListener();
-        WindowResizeService.OnWindowWidthChange += WindowResizeServiceOnOnWindowWidthChange;
+        WindowResizeService.OnWindowWidthChange += OnWindowWidthChange;
         
         var width = await WindowResizeService.GetCurrentWindowWidth();
 
         // Applies the current width immediately, so a menu first shown on an extra-small screen
         // starts closed without waiting for a resize.
-        WindowResizeServiceOnOnWindowWidthChange(null, width);
+        OnWindowWidthChange(null, width);
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
     /// async void because it is an event handler; InvokeAsync moves the re-render onto the
     /// renderer's context, since resize events may arrive from elsewhere.
     /// </summary>
-    private async void WindowResizeServiceOnOnWindowWidthChange(object sender, int width)
+    private async void OnWindowWidthChange(object sender, int width)
     {
         // Every width change overwrites a manual toggle: the menu closes inside the Xs range and
         // reopens outside it.
@@ -91,7 +91,7 @@ public partial class SideMenu : MuiComponentsBase, IAsyncDisposable
     {
         // Unsubscribing first stops callbacks into a disposed component while the listener removal
         // is still being awaited.
-        WindowResizeService.OnWindowWidthChange -= WindowResizeServiceOnOnWindowWidthChange;
+        WindowResizeService.OnWindowWidthChange -= OnWindowWidthChange;
         await WindowResizeService.RemoveResizeListener();
     }
 }

@@ -46,7 +46,7 @@ public partial class SlidingPanelProvider : MuiComponentsBase, IDisposable
         await InvokeAsync(StateHasChanged);
     }
 
-    private async void OnBreakpointChange(object? sender, int i)
+    private async void OnBreakpointChange(object? sender, int width)
     {
         // With no open panel there are no width options to apply.
         if (Options == null)

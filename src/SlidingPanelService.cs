@@ -63,14 +63,14 @@ public class SlidingPanelService : ISlidingPanelService
             nameof(Save));
     }
     /// <inheritdoc />
-    public void PerformSave(object? obj) => OnSave?.Invoke(this, obj);
+    public void PerformSave(object? currentItem) => OnSave?.Invoke(this, currentItem);
 
     /// <inheritdoc />
-    public void PerformSaveAndClose(object? obj)
+    public void PerformSaveAndClose(object? currentItem)
     {
         // Save handlers run before Close handlers; swapping these calls changes the order
         // subscribers see.
-        PerformSave(obj);
+        PerformSave(currentItem);
         PerformClose();
     }
 

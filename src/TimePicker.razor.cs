@@ -17,7 +17,7 @@ namespace SELVILOR.MuiBlazor
         private string _oldMinutes;
         private string _oldHours;
         private readonly string _componentId = $"SELVILOR-Mui-TimePicker-{Guid.NewGuid()}";
-        private readonly string[] _choises = new string[] { "AM", "PM" };
+        private readonly string[] _choices = new string[] { "AM", "PM" };
         private TimeOnly? _lastParameterValue;
         private bool _lastUseTwelveHours;
         private bool _parameterValueInitialized;

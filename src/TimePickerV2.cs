@@ -34,7 +34,7 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
 
     private string _ampm = "AM";
     readonly string _componentId = $"SELVILOR-Mui-TimePicker-{Guid.NewGuid()}";
-    readonly string[] _choises = ["AM", "PM"];
+    readonly string[] _choices = ["AM", "PM"];
     private bool _open = false;
 
     protected override void OnParametersSet()
@@ -394,7 +394,7 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
             builder.CloseComponent();
             builder.AddMarkupContent(19, "\n            ");
             builder.OpenComponent<Select<string>>(20);
-            builder.AddComponentParameter(21, "Items", _choises);
+            builder.AddComponentParameter(21, "Items", _choices);
             builder.AddComponentParameter(22, "Class", "ma-0 pa-0 time-field");
             builder.AddComponentParameter(23, "HideDropDownIcon", true);
             builder.AddComponentParameter(24, "aria-label", "AM/PM");
@@ -489,7 +489,7 @@ public class TimePickerV2 : MuiInputBase<TimeOnly?>
                 popoverBuilder.CloseComponent();
                 popoverBuilder.AddMarkupContent(82, "\n                ");
                 popoverBuilder.OpenComponent<Select<string>>(83);
-                popoverBuilder.AddComponentParameter(84, "Items", _choises);
+                popoverBuilder.AddComponentParameter(84, "Items", _choices);
                 popoverBuilder.AddComponentParameter(85, "Class", "ma-0 pa-0 time-field");
                 popoverBuilder.AddComponentParameter(86, "HideDropDownIcon", true);
                 popoverBuilder.AddComponentParameter(87, "aria-label", "Select AM or PM");
