@@ -30,7 +30,7 @@ public static class KeepInRangeExtensions
     /// </summary>
     public static byte EnsureRangeToByte(this int input)
     {
-        return (byte)EnsureRange(input, 0, 255);
+        return (byte)EnsureRange(input, byte.MinValue, byte.MaxValue);
     }
 
     public static int EnsureRange(this int input, int max)

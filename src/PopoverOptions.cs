@@ -24,7 +24,7 @@ public partial class PopoverOptions
     /// How long the queue should wait after potentially adding a new container.<br />
     /// each time a new container is added to the queue to increase consistency of the queue system a batch should collect all the new containers.
     /// </summary>
-    public TimeSpan QueueDelay { get; set; } = TimeSpan.FromSeconds(.5f);
+    public TimeSpan QueueDelay { get; set; } = TimeSpan.FromSeconds(0.5);
 
     /// <summary>
     /// Makes it so if another popover provider is found with the same name as the current popover provider an exception is thrown.<br />
