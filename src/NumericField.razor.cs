@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Expressions;
 using Microsoft.AspNetCore.Components;
 
 namespace SELVILOR.MuiBlazor
@@ -13,9 +14,9 @@ namespace SELVILOR.MuiBlazor
         /// InputNumber requires a ValueExpression, so without For this falls back to a lambda over
         /// this component's own Value.
         /// </summary>
-        private System.Linq.Expressions.Expression<Func<T>> ValueExpression => For ?? (() => Value);
+        private Expression<Func<T>> ValueExpression => For ?? (() => Value);
 
-        private async System.Threading.Tasks.Task HandleValueChanged(T value)
+        private async Task HandleValueChanged(T value)
         {
             Value = value;
             await ValueChanged.InvokeAsync(value);
