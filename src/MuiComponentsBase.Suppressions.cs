@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace SELVILOR.MuiBlazor;
 
 /// <summary>
-/// Makes the class abstract and keeps two analyzer rules quiet for every component.
+/// Makes the class abstract and suppresses two analyzer rules for it.
 /// </summary>
 [SuppressMessage("ReSharper", "RedundantTypeArgumentsOfMethod")]
 [SuppressMessage("Roslynator", "RCS1018:Dont add default access modifier")]
